@@ -1,0 +1,10 @@
+using System;
+
+namespace UpdaterLogic
+{
+    public interface IUpdateLicenseCheck
+    {
+        bool CheckLicenseReleaseDate(DateTime date);
+        string ShopUrl();
+    }
+}

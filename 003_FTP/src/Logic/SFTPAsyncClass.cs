@@ -1,0 +1,9 @@
+namespace FTP.Logic
+{
+    /// <summary>
+    /// Adds nothing of its own; all behaviour comes from BaseFTPAsyncThreads.
+    /// </summary>
+    class SFTPAsyncClass : BaseFTPAsyncThreads
+    {
+    }
+}

@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+
+namespace FTP.Logic
+{
+    public class ThreadItem
+    {
+        private string _file;
+        private string _dir;
+        private string _anything;
+        /// <summary>
+        /// Volatile so a status set on one thread is seen by another without locking.
+        /// </summary>
+        private volatile ProcessStatus status;
+
+        public string File
+        {
+            get { return _file; }
+            set
+            {
+                _file = value;
+                // Dir is derived from File by cutting "/" plus the file name, e.g. "x\y\z.txt"
+                // becomes "x/y".
+                string normalizedPath = _file.Replace(Path.DirectorySeparatorChar, '/');
+                string fileName = System.IO.Path.GetFileName(_file);
+
+                // Replace removes every occurrence, so a folder with the same name as the file is
+                // also cut out.
+                _dir = normalizedPath.Replace("/" + fileName, "");
+            }
+        }
+
+        public string Dir
+        {
+            get
+            {
+                return _dir;
+            }
+            set
+            {
+                _dir = value;
+            }
+        }
+
+        public string Anything
+        {
+            get
+            {
+                return _anything;
+            }
+            set
+            {
+                _anything = value;
+            }
+        }
+
+        public ProcessStatus Status
+        {
+            get { return status; }
+            set
+            {
+                status = value;
+            }
+        }
+
+        public ThreadItem()
+        {
+            status = ProcessStatus.open;
+        }
+
+        public ThreadItem(string file)
+        {
+            File = file;
+            status = ProcessStatus.open;
+        }
+
+        public void ResetStatusToOpen()
+        {
+            status = ProcessStatus.open;
+        }
+    }
+}
