@@ -8,10 +8,8 @@ namespace HtAccessLogic.Model.Cache
     /// <summary>
     /// Browser caching rules, one per file type, emitted as Expires directives in group order.
     /// </summary>
-    public class CacheData : AHtAccessData
+    public partial class CacheData : AHtAccessData
     {
-        public const string CACHE = "CACHE";
-
         private DataTable cachingTable;
         private List<CacheItem> listCacheItems;
         public List<CacheItem> ListCacheItems { get { return listCacheItems; } }
@@ -25,7 +23,10 @@ namespace HtAccessLogic.Model.Cache
             CreateDefaultValues();
         }
 
-        public override string Generate()
+        /// <summary>
+        /// Writes the Expires rules of the cache items, for Generate.
+        /// </summary>
+        private string GenerateItems()
         {
             if (!this.Enabled)
                 return "";
@@ -64,9 +65,8 @@ namespace HtAccessLogic.Model.Cache
             return cacheString + "\r\n";
         }
 
-        public override void Load(XmlDocument doc, XmlNode n)
+        private void LoadItems(XmlDocument doc, XmlNode n)
         {
-            base.Load(doc, n);
             // Clearing replaces the defaults set by the constructor, so the loaded file fully
             // decides the item list.
             listCacheItems.Clear();
@@ -79,10 +79,8 @@ namespace HtAccessLogic.Model.Cache
             }
         }
 
-        public override void Save(XmlDocument doc, XmlElement n)
+        private void SaveItems(XmlDocument doc, XmlElement n)
         {
-            base.Save(doc, n);
-
             XmlElement xmlCacheItems = doc.CreateElement("cacheItems");
             n.AppendChild(xmlCacheItems);
 

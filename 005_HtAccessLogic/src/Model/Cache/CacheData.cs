@@ -2,15 +2,9 @@ using System.Xml;
 
 namespace HtAccessLogic.Model.Cache
 {
-    public class CacheData : AHtAccessData
+    public partial class CacheData : AHtAccessData
     {
         public const string CACHE = "CACHE";
-
-
-        public CacheData()
-        {
-            _dataType = CACHE;
-        }
 
         public bool ActivateCache {get;set;}
         public bool MimeTypes { get; set; }
@@ -167,7 +161,8 @@ namespace HtAccessLogic.Model.Cache
 
                 result += "# END CACHE\r\n";
             }
-           
+
+            result += GenerateItems();
             return result;
         }
 
@@ -185,6 +180,7 @@ namespace HtAccessLogic.Model.Cache
             this.CacheControlActiv = LoadSaveLogic.GetNode(n, "CacheControlActiv", false);
             this.ExpiresCacheActiv = LoadSaveLogic.GetNode(n, "ExpiresCacheActiv",false);
             this.IgnorNoLastModified = LoadSaveLogic.GetNode(n, "IgnorNoLastModified", false);
+            LoadItems(doc, n);
         }
 
         public override void Save(XmlDocument doc, XmlElement n)
@@ -202,6 +198,7 @@ namespace HtAccessLogic.Model.Cache
             LoadSaveLogic.AddElement(doc, n, "CacheControlActiv", CacheControlActiv);
             LoadSaveLogic.AddElement(doc, n, "ExpiresCacheActiv", ExpiresCacheActiv);
             LoadSaveLogic.AddElement(doc, n, "IgnorNoLastModified", IgnorNoLastModified);
+            SaveItems(doc, n);
         }
     }
 }

@@ -7,17 +7,14 @@ namespace HtAccessLogic.Model.Redirect
     /// <summary>
     /// A list of URL redirects written as one Redirect directive per item.
     /// </summary>
-    public class RedirectData : AHtAccessData
+    public partial class RedirectData : AHtAccessData
     {
-        public static string REDIRECT = "REDIRECT";
         private List<RedirectItem> _items = new List<RedirectItem>();
 
-        public RedirectData()
-        {
-            _dataType = REDIRECT;
-        }
-
-        public override string Generate()
+        /// <summary>
+        /// Writes the items, one Redirect directive each, for Generate.
+        /// </summary>
+        private string GenerateItems()
         {
             if(!Enabled)
             {
@@ -41,9 +38,8 @@ namespace HtAccessLogic.Model.Redirect
             return ret;
         }
 
-        public override void Load(XmlDocument doc, XmlNode n)
+        private void LoadItems(XmlDocument doc, XmlNode n)
         {
-            base.Load(doc, n);
             // Cleared first so a load replaces the current items.
             _items.Clear();
 
@@ -56,10 +52,8 @@ namespace HtAccessLogic.Model.Redirect
             }
         }
 
-        public override void Save(XmlDocument doc, XmlElement n)
+        private void SaveItems(XmlDocument doc, XmlElement n)
         {
-            base.Save(doc, n);
-
             XmlElement xmlItems = doc.CreateElement("items");
             n.AppendChild(xmlItems);
 

@@ -3,16 +3,14 @@ using System.Xml;
 
 namespace HtAccessLogic.Model.Redirect
 {
-    public class RedirectData : AHtAccessData
+    public partial class RedirectData : AHtAccessData
     {        
         public const string REDIRECT = "REDIRECT";
 
-        private List<IRedirectData> _redirects = new List<IRedirectData>();
-
-        public List<IRedirectData> Redirects
+        public List<RedirectItem> Redirects
         {
-            get => _redirects;
-            set => _redirects = value;
+            get => _items;
+            set => _items = value;
         }
 
         public bool HttpToHttps { get; set; }
@@ -30,17 +28,13 @@ namespace HtAccessLogic.Model.Redirect
             if (this.RedirectActiv) {
                 result += "RewriteEngine On\r\n";
 
-                foreach (var item in Redirects)
-                {
-                    result += "Redirect 301 " + item.SourceUrl + " " + item.TargetUrl + "\r\n";
-                }
-
                 if (HttpToHttps) {
                     result += "RewriteCond %{HTTPS} !=on\r\n";
                     result += "RewriteRule ^(.*)$ https://%{SERVER_NAME}/$1 [R=301,L]\r\n";
                 }
             }
 
+            result += GenerateItems();
             result += "# END Redirect\r\n";
             return result;            
         }
@@ -51,14 +45,14 @@ namespace HtAccessLogic.Model.Redirect
             base.Load(doc, n);
             HttpToHttps = LoadSaveLogic.GetNode(n, "HTTPS", false);
             RedirectActiv = LoadSaveLogic.GetNode(n, "RedirectActiv", false);
-            _redirects.Clear();
+            LoadItems(doc, n);
             XmlNodeList redirectNodes = n.SelectNodes("redirects/redirect");
             foreach (XmlNode item in redirectNodes)
             {
-                var rd = new SimpleRedirectData();
+                var rd = new RedirectItem();
                 rd.SourceUrl = LoadSaveLogic.GetNode(item, "SourceUrl", "");
                 rd.TargetUrl = LoadSaveLogic.GetNode(item,"TargetUrl", "");
-                _redirects.Add(rd);
+                _items.Add(rd);
             }
         }
 
@@ -67,16 +61,7 @@ namespace HtAccessLogic.Model.Redirect
             base.Save(doc, n);
             LoadSaveLogic.AddElement(doc, n, "HTTPS", this.HttpToHttps);
             LoadSaveLogic.AddElement(doc, n, "RedirectActiv", this.RedirectActiv);
-            XmlElement rn = doc.CreateElement("redirects");
-            n.AppendChild(rn);
-            foreach (var item in _redirects)
-            {
-                XmlElement el = doc.CreateElement("redirect");
-                rn.AppendChild(el);
-                LoadSaveLogic.AddElement(doc, el, "SourceUrl", item.SourceUrl);
-                LoadSaveLogic.AddElement(doc, el, "TargetUrl", item.TargetUrl);
-
-            }
+            SaveItems(doc, n);
 
         }
     }

@@ -4,29 +4,16 @@ using System.Xml;
 namespace HtAccessLogic.Model.Rewrite
 {
     /// <summary>
-    /// Rewrite entries are only stored and loaded here; Generate always returns an empty string.
+    /// Rewrite entries are only stored and loaded here; Generate writes the rules and conditions.
     /// </summary>
-    public class RewriteData : AHtAccessData
+    public partial class RewriteData : AHtAccessData
     {
-        public const string REWRITE = "REWRITE";
-
         private List<RewriteItem> _items = new List<RewriteItem>();
-        
-        public RewriteData()
-        {
-            _dataType = REWRITE;
-        }
 
-        public override string Generate()
+        private void LoadItems(XmlDocument doc, XmlNode n)
         {
-            return "";
-        }
-
-        public override void Load(XmlDocument doc, XmlNode n)
-        {
-            base.Load(doc, n);
-            // Nothing clears _items before adding, so each Load appends to what the object already
-            // holds.
+            // Cleared first so a load replaces the current items.
+            _items.Clear();
             XmlNodeList items = n.SelectNodes("items/item");
             foreach (XmlNode item in items)
             {
@@ -36,10 +23,8 @@ namespace HtAccessLogic.Model.Rewrite
             }
         }
 
-        public override void Save(XmlDocument doc, XmlElement n)
+        private void SaveItems(XmlDocument doc, XmlElement n)
         {
-            base.Save(doc, n);
-
             XmlElement xmlItems = doc.CreateElement("items");
             n.AppendChild(xmlItems);
 

@@ -3,7 +3,7 @@ using System.Xml;
 
 namespace HtAccessLogic.Model.Rewrite
 {
-    public class RewriteData : AHtAccessData
+    public partial class RewriteData : AHtAccessData
     {        
         public const string REWRITE = "REWRITE";      
         public const string RW_COND_INDIVID = "COND_INDIVID";
@@ -82,6 +82,7 @@ namespace HtAccessLogic.Model.Rewrite
                 rd.Option = LoadSaveLogic.GetNode(item, "Option", "");
                 _conds.Add(rd);
             }
+            LoadItems(doc, n);
         }
 
         public override void Save(XmlDocument doc, XmlElement n)
@@ -111,6 +112,7 @@ namespace HtAccessLogic.Model.Rewrite
                 LoadSaveLogic.AddElement(doc, el, "Option", item.Option);
 
             }
+            SaveItems(doc, n);
 
         }
     }
