@@ -2,12 +2,13 @@ using System.Windows.Forms;
 
 namespace FTP.Logic {
     /// <summary>
-    /// Processing state of an item: not started, running, or finished.
+    /// Processing state of an item: not started, running, finished, or other (counted as busy).
     /// </summary>
     public enum ProcessStatus
         {
             open,
             inprogress,
-            done
+            done,
+            other
         }
 }

@@ -3,7 +3,7 @@ namespace FTP.Logic
     /// <summary>
     /// Adds nothing of its own; all behaviour comes from BaseFTPAsyncThreads.
     /// </summary>
-    class SFTPAsyncClass : BaseFTPAsyncThreads
+    abstract class SFTPAsyncClass : BaseFTPAsyncThreads
     {
     }
 }
