@@ -12,8 +12,6 @@ namespace HtAccessLogic
 
         public static void Load(string fileName, DataModel model)
         {
-            ProjectLogic.INSTANCE.New();
-            
             var doc = new XmlDocument();
             doc.Load(fileName);
 

@@ -57,6 +57,7 @@ namespace HtAccessLogic
 
         public void Load(string fileName)
         {
+            New();
             _suspendNotification = true;
             LoadSaveLogic.Load(fileName, _model);
             _saved = true;
@@ -224,7 +225,9 @@ namespace HtAccessLogic
 
             if (!tempExport)
             {
-                Process.Start(path);
+                // Mono's shell execute never hands a folder on to xdg-open, so it is called directly there.
+                if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "\"" + path + "\"");
+                else Process.Start(path);
                 _model.LastExportFolder = path;
             }
         }

@@ -68,17 +68,17 @@ namespace HtAccessLogic.Redirect
         {
             try
             {
+                foreach (string f in Directory.GetFiles(sDir))
+                {
+                    if (FilterTest(f))
+                    {
+                        RedirectData rd = new RedirectData() { SourceUrl = FormatSourceUrl(f) };
+                        this.Redirects.Add(rd);
+                    }
+                }
+
                 foreach (string d in Directory.GetDirectories(sDir))
                 {
-                    foreach (string f in Directory.GetFiles(d))
-                    {
-                        if (FilterTest(f))
-                        {
-                            RedirectData rd = new RedirectData() { SourceUrl = FormatSourceUrl(f) };
-                            this.Redirects.Add(rd);
-                        }
-                    }
-
                     DirSearch(d);
                 }
             }
