@@ -10,7 +10,7 @@ namespace FTP.Logic
     /// <summary>
     /// A plain FTP client that works on the control connection only: it connects, logs in and
     /// sends single commands such as SITE CHMOD, reading and checking every reply. After
-    /// "AUTH SSL", getSslStream and setUseStream(true) move the connection to TLS.
+    /// "AUTH TLS", getSslStream and setUseStream(true) move the connection to TLS.
     /// </summary>
     public class FTPFactory
     {
@@ -109,7 +109,7 @@ namespace FTP.Logic
         }
 
         /// <summary>
-        /// Starts TLS on the control connection (after "AUTH SSL" was accepted). The certificate
+        /// Starts TLS on the control connection (after "AUTH TLS" was accepted). The certificate
         /// must pass the same check as FTP.CertValidation.
         /// </summary>
         public SslStream getSslStream()

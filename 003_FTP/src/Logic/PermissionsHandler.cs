@@ -207,9 +207,9 @@ namespace FTP.Logic
                 conn.setRemotePort(ftpSet.Port);
                 conn.loginWithoutUser();
 
-                // AUTH SSL and the switch to the stream come before user, password and login. This
+                // AUTH TLS and the switch to the stream come before user, password and login. This
                 // keeps the TLS step ahead of the login.
-                if (ftpSet.SSLTLSEncryption) { cmd = "AUTH SSL"; conn.sendCommand(cmd); conn.getSslStream(); conn.setUseStream(true); }
+                if (ftpSet.SSLTLSEncryption) { cmd = "AUTH TLS"; conn.sendCommand(cmd); conn.getSslStream(); conn.setUseStream(true); }
 
                 conn.setRemoteUser(ftpSet.Username);
                 conn.setRemotePass(ftpSet.Password);

@@ -1,0 +1,118 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using FTP.Logic.SFTPLogic;
+using FTP.Logic.SFTPLogic.SFTPTasks;
+using Tests.Common;
+using Xunit;
+
+namespace Tests.FTP
+{
+    /// <summary>
+    /// SFTPConnector and the SFTP background tasks against OpenSSH sshd on 127.0.0.1:2222.
+    /// </summary>
+    public class SftpTests
+    {
+        [Fact]
+        public void Connector_ListsTransfersCreatesDeletesAndChangesPermissions()
+        {
+            string local = Path.Combine(Path.GetTempPath(), "sftplocal-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(local, "tree", "inner"));
+            File.WriteAllText(Path.Combine(local, "file.txt"), "file");
+            File.WriteAllText(Path.Combine(local, "tree", "t.txt"), "t");
+            File.WriteAllText(Path.Combine(local, "tree", "inner", "i.txt"), "i");
+            using (RemoteFolder folder = new RemoteFolder())
+            {
+                string remote = folder.LocalPath;
+                folder.Write(".hidden", "h");
+                SFTPConnector connector = new SFTPConnector(TestServers.Setting(folder.Dir, sftp: true));
+                List<string> folderMessages = new List<string>();
+                connector.FolderProgressChanged += (s, p) => folderMessages.Add(p.Message);
+
+                connector.UploadFile(remote, Path.Combine(local, "file.txt"));
+                connector.UploadDirectory(remote, Path.Combine(local, "tree"), true);
+                connector.CreateDirectory(remote + "/made");
+                Assert.Equal("file", File.ReadAllText(remote + "/file.txt"));
+                Assert.Equal("i", File.ReadAllText(remote + "/tree/inner/i.txt"));
+                Assert.Contains(remote + "/tree/t.txt", folderMessages);
+
+                var entries = connector.ReadDirectory(remote).ToList();
+                Assert.Equal(new[] { ".hidden", "file.txt", "made", "tree" }, entries.Select(e => e.Name));
+                Assert.Equal(new[] { "made", "tree" }, connector.GetFolders(entries, false).Select(e => e.Name));
+                Assert.Equal(new[] { "file.txt" }, connector.GetFiles(entries, false).Select(e => e.Name));
+
+                string download = local + "-down";
+                Directory.CreateDirectory(download);
+                connector.DownloadFile(remote + "/file.txt", Path.Combine(download, "file.txt"));
+                connector.DownloadDirectory(remote + "/tree", download, true);
+                Assert.Equal("file", File.ReadAllText(Path.Combine(download, "file.txt")));
+                Assert.Equal("i", File.ReadAllText(Path.Combine(download, "tree", "inner", "i.txt")));
+                Directory.Delete(download, true);
+
+                connector.SetAttributes(remote + "/file.txt", 640);
+                Assert.Equal("640", TestServers.Run("stat", "-c %a " + remote + "/file.txt"));
+
+                connector.DeleteFile(remote + "/file.txt");
+                connector.DeleteDirectory(remote + "/made");
+                connector.DeleteWholeDirectory(remote + "/tree");
+                Assert.Equal(new[] { ".hidden" }, Directory.GetFileSystemEntries(remote).Select(Path.GetFileName));
+                connector.Disconnect();
+            }
+            Directory.Delete(local, true);
+        }
+
+        /// <summary>
+        /// Runs a task to its end and returns the progress percentages it reported (without a
+        /// synchronization context they arrive on pool threads, in no fixed order).
+        /// </summary>
+        private static List<int> Run(BaseBackgroundTask task)
+        {
+            List<int> progress = new List<int>();
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            System.Exception error = null;
+            task.ProgressChanged += (s, e) => { lock (progress) progress.Add(e.ProgressPercentage); };
+            task.RunWorkerCompleted += (s, e) => { error = e.Error; done.Set(); };
+            task.RunWorkerAsync();
+            Assert.True(done.Wait(60000));
+            Assert.Null(error);
+            Thread.Sleep(200);
+            return progress;
+        }
+
+        [Fact]
+        public void Tasks_RunAsBackgroundWorkersAndReportProgress()
+        {
+            string local = Path.Combine(Path.GetTempPath(), "sftptask-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(local, "dir", "sub"));
+            File.WriteAllText(Path.Combine(local, "up.txt"), new string('u', 1 << 20));
+            File.WriteAllText(Path.Combine(local, "dir", "d.txt"), new string('d', 1 << 20));
+            File.WriteAllText(Path.Combine(local, "dir", "sub", "s.txt"), "s");
+            using (RemoteFolder folder = new RemoteFolder())
+            {
+                var setting = TestServers.Setting(folder.Dir, sftp: true);
+                string remote = folder.LocalPath;
+
+                var create = new CreateDirectoryTask(true, false) { FTPSetting = setting, NewDirectoryPath = remote + "/new" };
+                Assert.Equal(new[] { 25, 50, 60 }, Run(create).OrderBy(p => p));
+                Assert.True(Directory.Exists(remote + "/new"));
+
+                var upload = new UploadFileTask(true, false) { FTPSetting = setting, FileName = Path.Combine(local, "up.txt"), TargetDir = remote + "/new" };
+                Assert.Contains(100, Run(upload));
+                Assert.Equal(1 << 20, new FileInfo(remote + "/new/up.txt").Length);
+
+                var uploadDir = new UploadDirectoryTask(true, false) { FTPSetting = setting, LocalDir = Path.Combine(local, "dir"), TargetDir = remote };
+                List<int> dirProgress = Run(uploadDir);
+                Assert.Equal(2, dirProgress.Count(p => p == -1));
+                Assert.Equal(2, uploadDir.FileCount);
+                Assert.Equal("s", File.ReadAllText(remote + "/sub/s.txt"));
+
+                var download = new DownloadFileTask(true, false) { FTPSetting = setting, RemoteFilePath = remote + "/d.txt", LocalFilePath = Path.Combine(local, "down.txt") };
+                Assert.Contains(100, Run(download));
+                Assert.Equal(1 << 20, new FileInfo(Path.Combine(local, "down.txt")).Length);
+            }
+            Directory.Delete(local, true);
+        }
+    }
+}
