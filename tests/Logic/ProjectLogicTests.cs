@@ -143,6 +143,7 @@ namespace Tests.Logic
         {
             string res = Path.Combine(GlobalFunctions.GetApplicationPath(), "res");
             string def = Path.Combine(res, "default_en.htaccess");
+            string oldDefault = File.Exists(def) ? File.ReadAllText(def) : null, oldLang = AppSettings.Lang;
             Directory.CreateDirectory(res);
             F<CustomData>(CustomData.CUSTOMDATA).CustomCode = "default code";
             _p.SaveAs(def);
@@ -154,7 +155,8 @@ namespace Tests.Logic
             }
             finally
             {
-                File.Delete(def);
+                AppSettings.Lang = oldLang;
+                if (oldDefault == null) File.Delete(def); else File.WriteAllText(def, oldDefault);
             }
             Assert.Equal("default code", F<CustomData>(CustomData.CUSTOMDATA).CustomCode);
             Assert.All(_p.Model.Functions, f => Assert.False(f.Enabled));
