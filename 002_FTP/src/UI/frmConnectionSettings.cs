@@ -105,7 +105,7 @@ namespace FTP.UI
 			if(ftpSetting != null)
             {
 				ftpProfiles.FTPProfiles.Remove(ftpSetting);
-				treeViewProfiles.Nodes.Remove(treeViewProfiles.SelectedNode);
+				treeViewProfiles.SelectedNode.Remove();
 				ftpProfiles.SaveProfiles();
 			}
         }
