@@ -5,7 +5,7 @@ using FTP.Logic;
 using Tests.Common;
 using Xunit;
 
-namespace Tests.FTP
+namespace Tests.FtpJobs
 {
     /// <summary>
     /// FTP and FTPS jobs of FTP.Logic.FTP, FTPAsyncClass and PermissionsHandler against pure-ftpd

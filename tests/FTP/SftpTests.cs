@@ -8,7 +8,7 @@ using FTP.Logic.SFTPLogic.SFTPTasks;
 using Tests.Common;
 using Xunit;
 
-namespace Tests.FTP
+namespace Tests.FtpJobs
 {
     /// <summary>
     /// SFTPConnector and the SFTP background tasks against OpenSSH sshd on 127.0.0.1:2222.

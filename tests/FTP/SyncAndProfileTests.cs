@@ -5,7 +5,7 @@ using FTP.Logic;
 using Tests.Common;
 using Xunit;
 
-namespace Tests.FTP
+namespace Tests.FtpJobs
 {
     /// <summary>
     /// Sync lists against the server's .sync file, profiles saved and loaded by ManageProfiles,
