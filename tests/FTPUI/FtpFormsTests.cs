@@ -138,9 +138,14 @@ namespace Tests.FTPUI
                 Assert.True(Field<GroupBox>(form, "groupBoxFTPConnectionSettings").Enabled);
                 Assert.Equal(TestServers.Password, editor.TextboxPasswort.Text);
                 editor.TextboxDirectory.Text = "/site";
+                editor.ComboboxNumThreads.SelectedItem = "3";
                 ManageProfiles saved = new ManageProfiles();
                 saved.LoadProfiles();
                 Assert.Equal("/site", saved.FTPProfiles[0].Directories);
+                Assert.Equal(3u, saved.FTPProfiles[0].NumThreads);
+                tree.SelectedNode = tree.Nodes[0];
+                tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                Assert.Equal("3", editor.ComboboxNumThreads.Text);
             }
         }
 

@@ -86,6 +86,7 @@ namespace FTP.UI
             this.usrCntrFTPSettings.FTPSSLTLSEncryptionCheckedChanged += new System.EventHandler(this.usrCntrFTPSettings_FTPSSLTLSEncryptionCheckedChanged);
             this.usrCntrFTPSettings.SFTPCheckedChanged += new System.EventHandler(this.usrCntrFTPSettings_SFTPCheckedChanged);
             this.usrCntrFTPSettings.HidePasswordCheckedChanged += new System.EventHandler(this.usrCntrFTPSettings_HidePasswordCheckedChanged);
+            this.usrCntrFTPSettings.NumThreadsSelectedIndexChanged += new System.EventHandler(this.usrCntrFTPSettings_NumThreadsSelectedIndexChanged);
             // 
             // btnCancel
             // 

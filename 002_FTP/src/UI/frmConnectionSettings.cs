@@ -123,7 +123,7 @@ namespace FTP.UI
 				usrCntrFTPSettings.CheckboxEncryption.Checked = ftpSetting.SSLTLSEncryption;
 				usrCntrFTPSettings.CheckboxSFTP.Checked = ftpSetting.SFTP;
 				usrCntrFTPSettings.CheckboxPassword.Checked = ftpSetting.HidePasswort;
-				usrCntrFTPSettings.ComboboxNumThreads.SelectedText = ftpSetting.NumThreads.ToString();
+				usrCntrFTPSettings.ComboboxNumThreads.Text = ftpSetting.NumThreads.ToString();
             }
 			else
             {
@@ -244,6 +244,16 @@ namespace FTP.UI
 			if (ftpSetting != null)
 			{
 				ftpSetting.HidePasswort = usrCntrFTPSettings.CheckboxPassword.Checked;
+				ftpProfiles.SaveProfiles();
+			}
+		}
+
+        private void usrCntrFTPSettings_NumThreadsSelectedIndexChanged(object sender, EventArgs e)
+        {
+			FTPSetting ftpSetting = GetSelectedFTPSetting();
+			if (ftpSetting != null)
+			{
+				ftpSetting.NumThreads = usrCntrFTPSettings.createFTPSetting().NumThreads;
 				ftpProfiles.SaveProfiles();
 			}
 		}
