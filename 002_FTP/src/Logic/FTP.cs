@@ -1021,7 +1021,7 @@ namespace FTP.Logic
                 // A folder whose child is still being processed, or has the other status, is left
                 // alone. This stops a parent from being removed while its content is still being
                 // worked on.
-                bool inprogressFlag = ChildInProgress(foundItem);
+                bool inprogressFlag = foundItem == null || ChildInProgress(foundItem);
                 if (!inprogressFlag)
                 {
                     foundItem.Value.Status = ProcessStatus.inprogress;
@@ -1080,8 +1080,8 @@ namespace FTP.Logic
         {
             lock (new object())
             {
+                // Another worker may already have taken every item, so foundItem can be null here.
                 ThreadItem foundItem = this.ListDeleteThreadItems.Find((e) => e.Status == ProcessStatus.open);
-                foundItem.Status = ProcessStatus.inprogress;
                 while (foundItem != null)
                 {
 
@@ -1145,9 +1145,9 @@ namespace FTP.Logic
             lock (upLock)
             {
 
+                // Another worker may already have taken every item, so foundItem can be null here.
                 ThreadItem foundItem = this.ListThreadItems.Find((e) => e.Status == ProcessStatus.open);
 
-                foundItem.Status = ProcessStatus.inprogress;
                 while (foundItem != null && this.KeepThreadAliveFlag == true)
                 {
                     foundItem.Status = ProcessStatus.inprogress;
