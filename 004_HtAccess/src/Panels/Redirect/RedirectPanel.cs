@@ -662,16 +662,19 @@ namespace HtAccess.Panels.Redirect
             // 
             resources.ApplyResources(this.itemNew, "itemNew");
             this.itemNew.Name = "itemNew";
+            this.itemNew.Click += new System.EventHandler(this.buttonNewUser_Click);
             // 
             // itemEdit
             // 
             resources.ApplyResources(this.itemEdit, "itemEdit");
             this.itemEdit.Name = "itemEdit";
+            this.itemEdit.Click += new System.EventHandler(this.buttonEditUser_Click);
             // 
             // itemDelete
             // 
             resources.ApplyResources(this.itemDelete, "itemDelete");
             this.itemDelete.Name = "itemDelete";
+            this.itemDelete.Click += new System.EventHandler(this.buttonDelete_Click);
             // 
             // toolStripMenuItem1
             // 
@@ -682,11 +685,13 @@ namespace HtAccess.Panels.Redirect
             // 
             resources.ApplyResources(this.upToolStripMenuItem, "upToolStripMenuItem");
             this.upToolStripMenuItem.Name = "upToolStripMenuItem";
+            this.upToolStripMenuItem.Click += new System.EventHandler(this.buttonUp_Click);
             // 
             // downToolStripMenuItem
             // 
             resources.ApplyResources(this.downToolStripMenuItem, "downToolStripMenuItem");
             this.downToolStripMenuItem.Name = "downToolStripMenuItem";
+            this.downToolStripMenuItem.Click += new System.EventHandler(this.buttonDown_Click);
             // 
             // buttonDebug
             // 
