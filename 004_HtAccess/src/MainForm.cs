@@ -185,8 +185,8 @@ namespace HtAccess
         }
 
         /// <summary>
-        /// Marks the project dirty on text and check changes, toolbar commands and list edits
-        /// inside the control.
+        /// Marks the project dirty on text and check changes, toolbar and context menu commands
+        /// and list edits inside the control.
         /// </summary>
         /// <param name="parent">The control.</param>
         private void WatchChanges(Control parent)
@@ -198,6 +198,8 @@ namespace HtAccess
                     ((CheckBox)control).CheckedChanged += this.Panel_Changed;
                 if (control is ToolStrip)
                     ((ToolStrip)control).ItemClicked += (sender, e) => this.Panel_Changed(sender, e);
+                if (control.ContextMenuStrip != null)
+                    control.ContextMenuStrip.ItemClicked += (sender, e) => this.Panel_Changed(sender, e);
                 if (control is ListView)
                 {
                     control.DoubleClick += this.Panel_Changed;

@@ -197,7 +197,7 @@ namespace Tests.App
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => !f.InvokeRequired && f.Visible);
                 if (top is LanguageSelectionDlg)
                 {
                     dialogs++;
