@@ -244,29 +244,44 @@ namespace HtAccess
 
         #region Events
 
+        /// <summary>
+        /// Marks the project changed unless the panels are being refilled.
+        /// </summary>
         private void Panel_Changed(object sender, EventArgs e)
         {
             if (!this._refilling)
                 ProjectLogic.INSTANCE.MakeDirty();
         }
 
+        /// <summary>
+        /// Starts a new project after asking to save a changed one.
+        /// </summary>
         private void menuNew_Click(object sender, EventArgs e)
         {
             if (this.AskSave())
                 this.NewProject();
         }
 
+        /// <summary>
+        /// Opens a project file chosen in the open dialog after asking to save a changed project.
+        /// </summary>
         private void menuOpen_Click(object sender, EventArgs e)
         {
             if (this.AskSave() && this.openFileDialog.ShowDialog(this) == DialogResult.OK)
                 this.OpenProject(this.openFileDialog.FileName);
         }
 
+        /// <summary>
+        /// Saves the project.
+        /// </summary>
         private void menuSave_Click(object sender, EventArgs e)
         {
             this.SaveProject();
         }
 
+        /// <summary>
+        /// Saves the project under a file name chosen in the save dialog.
+        /// </summary>
         private void menuSaveAs_Click(object sender, EventArgs e)
         {
             this.saveFileDialog.FileName = ProjectLogic.INSTANCE.GetShownFileName();
@@ -274,6 +289,9 @@ namespace HtAccess
                 this.SaveProjectAs(this.saveFileDialog.FileName);
         }
 
+        /// <summary>
+        /// Exports into a folder chosen in the folder dialog.
+        /// </summary>
         private void menuExport_Click(object sender, EventArgs e)
         {
             this.folderBrowserDialog.Description = Properties.Resources.MainForm_Export;
@@ -285,28 +303,43 @@ namespace HtAccess
             }
         }
 
+        /// <summary>
+        /// Copies the generated .htaccess to the clipboard.
+        /// </summary>
         private void menuCopy_Click(object sender, EventArgs e)
         {
             this.CopyToClipboard();
             MessageBox.Show(this, Properties.Resources.MainForm_txtMainFrmCopyToClipboard1, CommonRes.Information, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
+        /// <summary>
+        /// Uploads the generated files by FTP.
+        /// </summary>
         private void menuUpload_Click(object sender, EventArgs e)
         {
             this.UploadByFtp();
         }
 
+        /// <summary>
+        /// Closes the main window.
+        /// </summary>
         private void menuExit_Click(object sender, EventArgs e)
         {
             this.Close();
         }
 
+        /// <summary>
+        /// Asks to save a changed project; Cancel keeps the window open.
+        /// </summary>
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (!this.AskSave())
                 e.Cancel = true;
         }
 
+        /// <summary>
+        /// Stops listening to the model.
+        /// </summary>
         private void MainForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             ProjectLogic.INSTANCE.Listeners.Remove(this);
