@@ -209,11 +209,10 @@ namespace Tests.Redirect
             Assert.Empty(this._data.Items);
         }
 
-        [Theory]
-        [InlineData("/a|/b", "http://127.0.0.1/a")]
-        [InlineData("/a||/c", "http://127.0.0.1/a|http://127.0.0.1/b|http://127.0.0.1/c")]
-        public void BulkDialog_RefusesLinesThatDoNotPair(string sources, string targets)
+        [Fact]
+        public void BulkDialog_RefusesUnequalLineCounts()
         {
+            string sources = "/a|/b", targets = "http://127.0.0.1/a";
             this.Add("/old", "http://127.0.0.1/old", 0);
             using (Modal modal = new Modal().On<BulkRedirectEditDlg>(dlg =>
                 {

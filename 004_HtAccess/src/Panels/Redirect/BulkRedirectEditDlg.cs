@@ -7,8 +7,8 @@ namespace HtAccess.Panels.Redirect
 {
     /// <summary>
     /// Edits all redirects at once: the source URLs and the target URLs as two texts, one
-    /// redirect a line, and one type for all. OK is refused unless line N of the sources belongs
-    /// to line N of the targets.
+    /// redirect a line, and one type for all. OK is refused unless both texts have the same number
+    /// of lines.
     /// </summary>
     public partial class BulkRedirectEditDlg : Form
     {
@@ -70,7 +70,7 @@ namespace HtAccess.Panels.Redirect
 
         /// <summary>
         /// Handles the Click event of the buttonOK control: closes with OK only when both texts
-        /// have the same number of lines and no line is blank on one side only.
+        /// have the same number of lines.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
@@ -78,13 +78,7 @@ namespace HtAccess.Panels.Redirect
         {
             string[] sources = GetLines(this.textSourceUrls.Text);
             string[] targets = GetLines(this.textTargetUrls.Text);
-            bool valid = sources.Length == targets.Length;
-            for (int i = 0; valid && i < sources.Length; i++)
-            {
-                valid = (sources[i].Trim().Length == 0) == (targets[i].Trim().Length == 0);
-            }
-
-            if (!valid)
+            if (sources.Length != targets.Length)
             {
                 MessageBox.Show(Properties.Resources.BulkRedirectEditDlg_ErrorLines, CommonRes.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
