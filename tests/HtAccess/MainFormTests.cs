@@ -14,6 +14,11 @@ using Tests.Redirect;
 using Xunit;
 using static Tests.Redirect.Modal;
 
+// Windows Forms under Mono does not stand forms on several test threads at once (the test host
+// crashed with the FTP form tests running beside these), and tests change process-wide state
+// (XDG_CONFIG_HOME, the settings and profile files): every test runs one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests.App
 {
     /// <summary>
