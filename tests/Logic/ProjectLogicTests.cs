@@ -102,8 +102,11 @@ namespace Tests.Logic
             _p.SaveAs(other);
             _p.SaveAs(file);
 
-            // Loaded twice into a fresh model: a load replaces lists, it does not append.
-            _p.Model = new DataModel();
+            // New empties the same objects; loaded twice: a load replaces lists, it does not append.
+            var redirect = F<RedirectData>(RedirectData.REDIRECT);
+            _p.New();
+            Assert.Empty(redirect.Items);
+            Assert.Equal("", F<CustomData>(CustomData.CUSTOMDATA).CustomCode);
             _p.Load(file);
             _p.Load(file);
             Assert.Equal(expected, _p.GenerateHtAccess());

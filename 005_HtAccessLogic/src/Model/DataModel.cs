@@ -1,5 +1,6 @@
 using HtAccessLogic.Model.Redirect;
 using System.Collections.Generic;
+using System.Xml;
 
 namespace HtAccessLogic.Model
 {
@@ -53,7 +54,21 @@ namespace HtAccessLogic.Model
             }
         }
 
+        /// <summary>
+        /// Gives every function the values of a new one, in place, so that the panels keep their
+        /// objects, and clears the FTP profile and the export folder.
+        /// </summary>
         internal void Init() {
+            var doc = new XmlDocument();
+            List<AHtAccessData> fresh = new DataModel().Functions;
+            for (int i = 0; i < _functions.Count; i++)
+            {
+                XmlElement node = doc.CreateElement("function");
+                fresh[i].Save(doc, node);
+                _functions[i].Load(doc, node);
+            }
+            _ftpProfileID = "";
+            _lastExportFolder = "";
         }
     }
 }
