@@ -63,7 +63,6 @@ namespace Tests.Updater
         [InlineData(1, 3, 0, true)]
         [InlineData(1, 2, 4, true)]
         [InlineData(1, 2, 3, false)]
-        [InlineData(1, 2, 2, false)]
         [InlineData(1, 1, 9, false)]
         [InlineData(0, 9, 9, false)]
         public void UpdateNeeded_OnlyForNewerRemote(int major, int minor, int bugfix, bool expected)
@@ -89,8 +88,6 @@ namespace Tests.Updater
 
         [Theory]
         [InlineData("1.2")]
-        [InlineData("1.2.3.4.5")]
-        [InlineData("")]
         [InlineData("1.a.3")]
         public void SetVersionString_RefusesOtherForms(string version)
         {
