@@ -1,3 +1,4 @@
+using Microsoft.VisualBasic.FileIO;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -47,66 +48,16 @@ namespace DALogic.FileLogic
         /// <param name="seperator">The field separator.</param>
         public List<string[]> ReadCSVFile(string fileName, string seperator)
         {
-            string text = TextFiles.LoadTextFile(fileName);
             List<string[]> rows = new List<string[]>();
-            List<string> fields = new List<string>();
-            StringBuilder field = new StringBuilder();
-            bool quoted = false;
-
-            void EndRow()
+            using (TextFieldParser parser = new TextFieldParser(fileName))
             {
-                fields.Add(field.ToString());
-                field.Clear();
-                if (fields.Count > 1 || fields[0].Length > 0)
+                parser.SetDelimiters(seperator);
+                parser.HasFieldsEnclosedInQuotes = true;
+                while (!parser.EndOfData)
                 {
-                    rows.Add(fields.ToArray());
-                }
-                fields.Clear();
-            }
-
-            for (int i = 0; i < text.Length; i++)
-            {
-                char c = text[i];
-                if (quoted)
-                {
-                    if (c == '"' && i + 1 < text.Length && text[i + 1] == '"')
-                    {
-                        field.Append(c);
-                        i++;
-                    }
-                    else if (c == '"')
-                    {
-                        quoted = false;
-                    }
-                    else
-                    {
-                        field.Append(c);
-                    }
-                }
-                else if (c == '"')
-                {
-                    quoted = true;
-                }
-                else if (string.CompareOrdinal(text, i, seperator, 0, seperator.Length) == 0)
-                {
-                    fields.Add(field.ToString());
-                    field.Clear();
-                    i += seperator.Length - 1;
-                }
-                else if (c == '\r' || c == '\n')
-                {
-                    if (c == '\r' && i + 1 < text.Length && text[i + 1] == '\n')
-                    {
-                        i++;
-                    }
-                    EndRow();
-                }
-                else
-                {
-                    field.Append(c);
+                    rows.Add(parser.ReadFields());
                 }
             }
-            EndRow();
             return rows;
         }
 
