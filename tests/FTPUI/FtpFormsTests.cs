@@ -237,7 +237,7 @@ namespace Tests.FTPUI
                     menu.Items["deleteToolStripMenuItem"].PerformClick();
                     Assert.False(Directory.Exists(folder.LocalPath + "/moved"));
                     Assert.Equal(0, modal.Pending);
-                    Assert.Equal(3, modal.Messages.Count);
+                    Assert.Equal(new[] { "Please enter a file name.", "The document was exported to the FTP server.", "Do you really want to delete the selected items?" }, modal.Messages);
                 }
             }
             Directory.Delete(local, true);

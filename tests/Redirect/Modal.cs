@@ -10,8 +10,9 @@ namespace Tests.Redirect
     /// Plays the user in the modal windows that a panel opens (its dialogs, message boxes and
     /// file dialogs): a WinForms timer, which keeps ticking inside their message loops, hands the
     /// topmost window of this thread to the next step once that step accepts it. A window that no
-    /// step accepts for five seconds is cancelled and noted in Messages, so a test fails instead
-    /// of hanging.
+    /// step accepts for a minute is cancelled and noted in Messages, so a test fails instead of
+    /// hanging; a minute, because a window that closes on its own (the upload progress window)
+    /// stays on top while it works, and on a slow first run that takes seconds.
     /// </summary>
     internal sealed class Modal : IDisposable
     {
@@ -80,7 +81,7 @@ namespace Tests.Redirect
                     act(top);
                 }));
             }
-            else if (++this._idleTicks > 100)
+            else if (++this._idleTicks > 1200)
             {
                 this._idleTicks = 0;
                 this.Messages.Add("unanswered: " + top.GetType().Name + " " + top.Text);
