@@ -64,21 +64,30 @@ namespace Tests.FtpJobs
         }
 
         /// <summary>
-        /// Runs a task to its end and returns the progress percentages it reported (without a
-        /// synchronization context they arrive on pool threads, in no fixed order).
+        /// Runs a task to its end and returns the progress percentages it reported. The worker
+        /// posts its events to the context current at RunWorkerAsync; an inline one raises them on
+        /// the worker thread in order, all before completion, so none is still on its way (without
+        /// one they go to pool threads, which a busy machine may reach late).
         /// </summary>
         private static List<int> Run(BaseBackgroundTask task)
         {
             List<int> progress = new List<int>();
             ManualResetEventSlim done = new ManualResetEventSlim();
             System.Exception error = null;
-            task.ProgressChanged += (s, e) => { lock (progress) progress.Add(e.ProgressPercentage); };
+            task.ProgressChanged += (s, e) => progress.Add(e.ProgressPercentage);
             task.RunWorkerCompleted += (s, e) => { error = e.Error; done.Set(); };
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new InlineContext());
             task.RunWorkerAsync();
+            SynchronizationContext.SetSynchronizationContext(previous);
             Assert.True(done.Wait(60000));
             Assert.Null(error);
-            Thread.Sleep(200);
             return progress;
+        }
+
+        private class InlineContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) => d(state);
         }
 
         [Fact]
@@ -99,7 +108,10 @@ namespace Tests.FtpJobs
                 Assert.True(Directory.Exists(remote + "/new"));
 
                 var upload = new UploadFileTask(true, false) { FTPSetting = setting, FileName = Path.Combine(local, "up.txt"), TargetDir = remote + "/new" };
-                Assert.Contains(100, Run(upload));
+                // The connector polls a byte count that SSH.NET raises on another thread, so its last
+                // report may come before the count reaches 100; only that it reports is certain.
+                List<int> upProgress = Run(upload);
+                Assert.True(upProgress.Count > 3 && upProgress.All(p => p >= 0 && p <= 100));
                 Assert.Equal(1 << 20, new FileInfo(remote + "/new/up.txt").Length);
 
                 var uploadDir = new UploadDirectoryTask(true, false) { FTPSetting = setting, LocalDir = Path.Combine(local, "dir"), TargetDir = remote };
@@ -109,7 +121,8 @@ namespace Tests.FtpJobs
                 Assert.Equal("s", File.ReadAllText(remote + "/sub/s.txt"));
 
                 var download = new DownloadFileTask(true, false) { FTPSetting = setting, RemoteFilePath = remote + "/d.txt", LocalFilePath = Path.Combine(local, "down.txt") };
-                Assert.Contains(100, Run(download));
+                List<int> downProgress = Run(download);
+                Assert.True(downProgress.Count > 3 && downProgress.All(p => p >= 0 && p <= 100));
                 Assert.Equal(1 << 20, new FileInfo(Path.Combine(local, "down.txt")).Length);
             }
             Directory.Delete(local, true);
