@@ -28,6 +28,16 @@ namespace Tests.Redirect
 
         public Modal()
         {
+            // Mono's WindowsFormsSynchronizationContext posts (a BackgroundWorker's progress and
+            // completion) to one control made on the first thread that used it; xunit may run this
+            // test on another thread, where a window waiting for such a post would never close.
+            FieldInfo marshal = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic);
+            if (((Control)marshal.GetValue(null)).InvokeRequired)
+            {
+                Control control = new Control();
+                control.CreateControl();
+                marshal.SetValue(null, control);
+            }
             this._timer.Tick += this.Tick;
             this._timer.Start();
         }
