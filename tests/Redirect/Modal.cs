@@ -11,8 +11,8 @@ namespace Tests.Redirect
     /// file dialogs): a WinForms timer, which keeps ticking inside their message loops, hands the
     /// topmost window of this thread to the next step once that step accepts it. A window that no
     /// step accepts for a minute is cancelled and noted in Messages, so a test fails instead of
-    /// hanging; a minute, because a window that closes on its own (the upload progress window)
-    /// stays on top while it works, and on a slow first run that takes seconds.
+    /// hanging; a minute, so that a window that closes on its own (the upload progress window) is
+    /// not cancelled while it still works, even on a busy machine.
     /// </summary>
     internal sealed class Modal : IDisposable
     {
