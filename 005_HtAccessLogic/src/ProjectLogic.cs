@@ -41,10 +41,17 @@ namespace HtAccessLogic
         public void Save()
         {
             _suspendNotification = true;
-            LoadSaveLogic.Save(_fileName, _model);
-            _dirty = false;
-            _saved = true;
-            _suspendNotification = false;
+            try
+            {
+                LoadSaveLogic.Save(_fileName, _model);
+                _dirty = false;
+                _saved = true;
+            }
+            finally
+            {
+                // A failed save leaves notifications on, so later changes still mark the project.
+                _suspendNotification = false;
+            }
             DALogic.RecentlyUsedFiles.GetInstance().AddProject(_fileName);
             Update(NotificationType.DIRTY, null);
         }
@@ -59,11 +66,17 @@ namespace HtAccessLogic
         {
             New();
             _suspendNotification = true;
-            LoadSaveLogic.Load(fileName, _model);
-            _saved = true;
-            _dirty = false;
-            _fileName = fileName;            
-            _suspendNotification = false;
+            try
+            {
+                LoadSaveLogic.Load(fileName, _model);
+                _saved = true;
+                _dirty = false;
+                _fileName = fileName;
+            }
+            finally
+            {
+                _suspendNotification = false;
+            }
             Update(NotificationType.DATACHANGE, null);
             Update(NotificationType.FIELD_UPDATE, null);            
         }

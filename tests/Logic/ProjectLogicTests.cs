@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using DALogic;
 using HtAccessLogic;
@@ -65,6 +66,9 @@ namespace Tests.Logic
             var cache = F<CacheData>(CacheData.CACHE);
             cache.ActivateCache = true;
             cache.CacheControlActiv = true;
+            cache.ExpiresCacheActiv = true;
+            cache.Html = true;
+            cache.MimeTypes = true;
             cache.ListCacheItems.Add(new CacheItem("Pdf", 2, CacheItem.Intervall.weeks, CacheItem.Modus.modification, "application/pdf", CacheItem.Groups.others));
         }
 
@@ -83,9 +87,18 @@ namespace Tests.Logic
                 "AddOutputFilterByType DEFLATE text/html",
                 "# BEGINN CACHE", "Header set Cache-Control \"max-age=604800, public\"",
                 "ExpiresDefault  \"access plus 1 month\"", "ExpiresByType text/css \"access plus 1 year\"",
-                "ExpiresByType application/pdf \"modification plus 2 weeks\"" })
+                "ExpiresByType application/pdf \"modification plus 2 weeks\"",
+                "ExpiresByType text/html ", "ExpiresByType application/ld+json \"access plus 0 seconds\"",
+                "ExpiresByType application/rss+xml \"access plus 1 hour\"" })
                 Assert.Contains(line, h);
-            Assert.Equal("anna:{SHA}5en6G6MezRroT3XKqkdPOmY/BfQ=" + Environment.NewLine, _p.GenerateHtpasswd());
+            // Apache refuses an ExpiresByType whose type has no slash.
+            Assert.All(h.Split('\n').Where(l => l.StartsWith("ExpiresByType ")),
+                l => Assert.Contains("/", l.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries)[1]));
+            // bcrypt, salted: each generation differs, and the password checks against it.
+            string htpasswd = _p.GenerateHtpasswd();
+            Assert.StartsWith("anna:$2y$10$", htpasswd);
+            Assert.NotEqual(htpasswd, _p.GenerateHtpasswd());
+            Assert.True(BCrypt.Net.BCrypt.Verify("secret", htpasswd.Substring(5).TrimEnd()));
 
             foreach (var f in _p.Model.Functions) f.Enabled = false;
             Assert.Equal("", _p.GenerateHtAccess());
@@ -184,7 +197,7 @@ namespace Tests.Logic
                 Environment.SetEnvironmentVariable("BROWSER", browser);
             }
             Assert.Equal(_p.GenerateHtAccess(), File.ReadAllText(Path.Combine(_dir, ".htaccess")));
-            Assert.StartsWith("anna:{SHA}", File.ReadAllText(Path.Combine(_dir, ".htpasswd")));
+            Assert.StartsWith("anna:$2y$", File.ReadAllText(Path.Combine(_dir, ".htpasswd")));
             Assert.Equal(_dir, _p.Model.LastExportFolder);
             var sw = Stopwatch.StartNew();
             while (!File.Exists(Path.Combine(_dir, "opened")) && sw.ElapsedMilliseconds < 15000) Thread.Sleep(100);

@@ -120,17 +120,17 @@ namespace HtAccessLogic.Model.Cache
             listCacheItems.Add(new CacheItem("X-Components", 1, CacheItem.Intervall.month, CacheItem.Modus.access, "text/x-component", CacheItem.Groups.xcomponent));
 
             listCacheItems.Add(new CacheItem("JSON", 0, CacheItem.Intervall.seconds, CacheItem.Modus.access, "application/json", CacheItem.Groups.datainterchange));
-            listCacheItems.Add(new CacheItem("JSON-LD", 0, CacheItem.Intervall.seconds, CacheItem.Modus.access, "application/ld json", CacheItem.Groups.datainterchange));
+            listCacheItems.Add(new CacheItem("JSON-LD", 0, CacheItem.Intervall.seconds, CacheItem.Modus.access, "application/ld+json", CacheItem.Groups.datainterchange));
             listCacheItems.Add(new CacheItem("XML", 0, CacheItem.Intervall.seconds, CacheItem.Modus.access, "text/xml", CacheItem.Groups.datainterchange));
 
 
             listCacheItems.Add(new CacheItem("X-Icon", 1, CacheItem.Intervall.month, CacheItem.Modus.access, "image/x-icon", CacheItem.Groups.xicon));
 
-            listCacheItems.Add(new CacheItem("Web App Manifest", 0, CacheItem.Intervall.seconds, CacheItem.Modus.access, "x-web-app-manifest json", CacheItem.Groups.manifest));
+            listCacheItems.Add(new CacheItem("Web App Manifest", 0, CacheItem.Intervall.seconds, CacheItem.Modus.access, "application/x-web-app-manifest+json", CacheItem.Groups.manifest));
             listCacheItems.Add(new CacheItem("Cache-Manifest", 0, CacheItem.Intervall.seconds, CacheItem.Modus.access, "text/cache-manifest", CacheItem.Groups.manifest));
 
-            listCacheItems.Add(new CacheItem("Atom", 1, CacheItem.Intervall.hours, CacheItem.Modus.access, "application/atom xml", CacheItem.Groups.feeds));
-            listCacheItems.Add(new CacheItem("RSS", 1, CacheItem.Intervall.hours, CacheItem.Modus.access, "application/rss xml", CacheItem.Groups.feeds));
+            listCacheItems.Add(new CacheItem("Atom", 1, CacheItem.Intervall.hours, CacheItem.Modus.access, "application/atom+xml", CacheItem.Groups.feeds));
+            listCacheItems.Add(new CacheItem("RSS", 1, CacheItem.Intervall.hours, CacheItem.Modus.access, "application/rss+xml", CacheItem.Groups.feeds));
         }
 
 

@@ -101,12 +101,20 @@ namespace HtAccessLogic.Model.Cache
                 "image/png				 	\"access plus 1 year\"\r\n" +
                 "image/svg+xml				 	\"access plus 1 year\"\r\n" +
                  "application/font-woff   " + "            \"access plus 1 year\"\r\n" +
-                ".webp		         " + "                 \"access plus 1 year\"\r\n" +
-                ".woff         "      + "                  \"access plus 1 year\"\r\n" +
+                "image/webp		         " + "                 \"access plus 1 year\"\r\n" +
+                "font/woff         "      + "                  \"access plus 1 year\"\r\n" +
                 "audio/mp4         "       + "             \"access plus 1 year\"\r\n" +
                 "video/mp4         "       + "             \"access plus 1 year\"";
         }
 
+
+        /// <summary>
+        /// Puts the ExpiresByType directive in front of every "type "interval"" line of a list.
+        /// </summary>
+        private static string ExpiresByType(string lines)
+        {
+            return "ExpiresByType " + lines.Replace("\r\n", "\r\nExpiresByType ");
+        }
 
         public override string Generate()
         {
@@ -119,12 +127,14 @@ namespace HtAccessLogic.Model.Cache
                 result += "<FilesMatch \"\\.(appcache|atom|bmp|crx|css|cur|eot|f4[abpv]|flv|gif|htc|ic[os]|jpe?g|m4a|m4[bpr]|manifest|map|mp4|oex|og[agv]|opus|otf|pdf|png|rdf|rss|safariextz|svgz?|swf|tt[cf]|txt|vcf|vtt|webapp|web[mp]|webm|webp|woff2?|xml|xpi)$\">\r\n";
                 if (ExpiresCacheActiv)  result += "<IfModule mod_expires.c>\r\nExpiresActive On\r\n";
 
-                if (MimeTypes) result += GetCacheMimeTypes() + "\r\n";
+                // The lists are expiry rules, so they are written only inside the mod_expires block
+                // above, each line as an ExpiresByType directive.
+                if (ExpiresCacheActiv && MimeTypes) result += ExpiresByType(GetCacheMimeTypes()) + "\r\n";
                 if (CustomData) result += ContentType + "\r\n";
-                if (Html) result += GetCacheHTML() + "\r\n";
-                if (Markup) result += GetCacheMarkup() + "\r\n";
-                if (MSOffice) result += GetCacheMSOffice() + "\r\n";
-                if (OpenDocument) result += GetCacheOpenDocument() + "\r\n";
+                if (ExpiresCacheActiv && Html) result += ExpiresByType(GetCacheHTML()) + "\r\n";
+                if (ExpiresCacheActiv && Markup) result += ExpiresByType(GetCacheMarkup()) + "\r\n";
+                if (ExpiresCacheActiv && MSOffice) result += ExpiresByType(GetCacheMSOffice()) + "\r\n";
+                if (ExpiresCacheActiv && OpenDocument) result += ExpiresByType(GetCacheOpenDocument()) + "\r\n";
             
                 if (ExpiresCacheActiv) result += "</IfModule>\r\n";
 
@@ -148,6 +158,7 @@ namespace HtAccessLogic.Model.Cache
                 result += "Header set Cache-Control \"max-age=216000, private, must-revalidate\"\r\n";
                 result += "</filesmatch>\r\n";
                 result += "</IfModule>\r\n\r\n";
+                }
 
                 if (IgnorNoLastModified)
                 {
@@ -157,7 +168,6 @@ namespace HtAccessLogic.Model.Cache
                     result += "FileETag none\r\n";
                     result += "</IfModule>\r\n\r\n";
                 }                
-                }
 
                 result += "# END CACHE\r\n";
             }

@@ -1,7 +1,3 @@
-using System;
-using System.Security.Cryptography;
-using System.Text;
-
 namespace HtAccessLogic.Model.UserManagement
 {
     class PasswordEncryption
@@ -14,11 +10,9 @@ namespace HtAccessLogic.Model.UserManagement
         /// <returns>content in .htpasswd</returns>
         public static string CreateUser(string username, string password)
         {
-            using (SHA1 sha1 = SHA1.Create())
-            {
-                byte[] bytes = sha1.ComputeHash(Encoding.UTF8.GetBytes(password));
-                return string.Format("{0}:{{SHA}}{1}", username, Convert.ToBase64String(bytes));
-            }
+            // bcrypt with a salt of its own for every line and cost 10, in the "$2y$" form that
+            // Apache (2.4 and later) reads from .htpasswd.
+            return string.Format("{0}:{1}", username, BCrypt.Net.BCrypt.HashPassword(password, BCrypt.Net.BCrypt.GenerateSalt(10, 'y')));
         }
     }
 }
