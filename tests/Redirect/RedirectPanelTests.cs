@@ -131,6 +131,31 @@ namespace Tests.Redirect
         }
 
         [Fact]
+        public void ContextMenu_RunsTheToolbarCommands()
+        {
+            this.Add("/a", "http://127.0.0.1/a", 0);
+            using (Modal modal = new Modal()
+                .On(Enter("/b", "http://127.0.0.1/b", 0))
+                .On(Enter("/a2", "http://127.0.0.1/a2", 0))
+                .Answer(DialogResult.Yes))
+            {
+                this.Click("itemNew");
+                this.Select(1);
+                this.Click("upToolStripMenuItem");
+                Assert.Equal("/b /a", string.Join(" ", this._data.Items.Select(i => i.SourceUrl)));
+                this.Click("downToolStripMenuItem");
+                Assert.Equal("/a /b", string.Join(" ", this._data.Items.Select(i => i.SourceUrl)));
+                this.Select(0);
+                this.Click("itemEdit");
+                this.Select(1);
+                this.Click("itemDelete");
+                Assert.Equal(0, modal.Pending);
+            }
+
+            Assert.Equal("/a2 http://127.0.0.1/a2 301", this.Rows());
+        }
+
+        [Fact]
         public void UpAndDown_MoveTheSelectedItem()
         {
             this.Add("/a", "http://127.0.0.1/a", 0);

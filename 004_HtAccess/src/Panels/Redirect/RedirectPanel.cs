@@ -145,6 +145,7 @@ namespace HtAccess.Panels.Redirect
                 // _selectedIndex is not set, so the new row is not selected.
                 this.listViewItems.EnsureVisible(this.listViewItems.Items.Count - 1);
             }
+            dlg.Dispose();
         }
 
         /// <summary>
@@ -227,6 +228,7 @@ namespace HtAccess.Panels.Redirect
                 this._redirectData.Items[index].SetData(dlg.RedirectData);
                 this.UpdateTable();
             }
+            dlg.Dispose();
         }
 
         /// <summary>
@@ -325,6 +327,7 @@ namespace HtAccess.Panels.Redirect
                 }
                 this.UpdateTable();
             }
+            dlg.Dispose();
         }
 
         /// <summary>
