@@ -20,6 +20,8 @@ namespace UpdaterLogic
         {
             string RetVal = "";
             string path = Path.Combine(Path.GetTempPath(), Path.GetTempFileName());
+            // GetTempFileName creates the empty .tmp file; only its name is used, for the .xml.
+            File.Delete(path);
             path = Path.ChangeExtension(path, "xml");
             _client.DownloadFile(this._url, path);
             if (File.Exists(path))
