@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using FTP.Logic;
 using Tests.Common;
 using Xunit;
@@ -140,6 +141,77 @@ namespace Tests.FtpJobs
                 Assert.False(Directory.Exists(folder.LocalPath + "/old"));
             }
             Directory.Delete(local, true);
+        }
+
+        [Fact]
+        public void Upload_LockedOrMissingLocalFile_LeavesTheServerAlone()
+        {
+            string local = LocalTree();
+            using (RemoteFolder folder = new RemoteFolder())
+            {
+                folder.Write("a.txt", "remote");
+                global::FTP.Logic.FTP ftp = Ftp(folder);
+                using (new FileStream(Path.Combine(local, "a.txt"), FileMode.Open, FileAccess.Read, FileShare.None))
+                    Assert.Throws<IOException>(() => ftp.uploadFile("a.txt", Path.Combine(local, "a.txt")));
+                Assert.Equal("remote", File.ReadAllText(folder.LocalPath + "/a.txt"));
+                Assert.Empty(ftp.ListUploadedItems);
+
+                FTPAsyncClass job = new FTPAsyncClass(TestServers.Setting(folder.Dir));
+                job.uploadFiles(local, new List<string> { "/missing.txt", "/sub/b.txt" });
+                Assert.False(File.Exists(Path.Combine(local, "missing.txt")));
+                Assert.False(File.Exists(folder.LocalPath + "/missing.txt"));
+                Assert.Equal("bbbb", File.ReadAllText(folder.LocalPath + "/sub/b.txt"));
+            }
+            Directory.Delete(local, true);
+        }
+
+        /// <summary>
+        /// A worker ends when the server refuses an item for good or cannot be reached, instead of
+        /// trying the same item again and again.
+        /// </summary>
+        [Fact]
+        public void Workers_EndWhenTheServerRefusesOrIsGone()
+        {
+            string local = LocalTree();
+            using (RemoteFolder folder = new RemoteFolder())
+            {
+                Directory.CreateDirectory(folder.LocalPath + "/ro"); // owned by root: no writing
+                FTPAsyncClass upload = new FTPAsyncClass(TestServers.Setting(folder.Dir + "/ro"));
+                List<string> errors = new List<string>();
+                upload.FTP.NotifyErrorMessage += e => errors.Add(e.ErrorMassege);
+                Task run = Task.Run(() => upload.uploadFiles(local, new List<string> { "/a.txt" }));
+                Assert.True(run.Wait(30000));
+                Assert.Contains("553", errors[0]);
+                Assert.False(File.Exists(folder.LocalPath + "/ro/a.txt"));
+
+                FTPSetting gone = TestServers.Setting(folder.Dir);
+                gone.Servername = TestServers.Host + ":1";
+                FTPAsyncClass delete = new FTPAsyncClass(gone);
+                run = Task.Run(() => delete.deleteFiles("", new List<string> { "/a.txt" }, false));
+                bool ended = run.Wait(30000);
+                upload.StopThreads();
+                delete.StopThreads();
+                Assert.True(ended);
+            }
+            Directory.Delete(local, true);
+        }
+
+        private class Adapting : FTPAsyncClass
+        {
+            public Adapting(FTPSetting setting) : base(setting) { }
+            public uint Adapt(int count) => AdaptNumThread(count);
+        }
+
+        [Fact]
+        public void AdaptNumThread_CapsAtTheGivenCount()
+        {
+            FTPSetting setting = TestServers.Setting("/");
+            setting.NumThreads = 4;
+            Adapting job = new Adapting(setting) { ListFiles = new List<string> { "/a.txt", "/b.txt" } };
+            Assert.Equal(4u, job.Adapt(2));
+            Assert.Equal(2u, job.NumThreads);
+            job.Adapt(0);
+            Assert.Equal(2u, job.NumThreads);
         }
 
         [Theory]

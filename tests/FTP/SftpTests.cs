@@ -28,6 +28,10 @@ namespace Tests.FtpJobs
                 string remote = folder.LocalPath;
                 folder.Write(".hidden", "h");
                 SFTPConnector connector = new SFTPConnector(TestServers.Setting(folder.Dir, sftp: true));
+                // A folder uploads without a progress handler too.
+                connector.UploadDirectory(remote, Path.Combine(local, "tree", "inner"), true);
+                Assert.Equal("i", File.ReadAllText(remote + "/inner/i.txt"));
+                connector.DeleteWholeDirectory(remote + "/inner");
                 List<string> folderMessages = new List<string>();
                 connector.FolderProgressChanged += (s, p) => folderMessages.Add(p.Message);
 

@@ -184,6 +184,7 @@ namespace FTP.Logic
                 {
                     ftpReq.Method = WebRequestMethods.Ftp.ListDirectoryDetails;
                     FtpWebResponse response = (FtpWebResponse)ftpReq.GetResponse();
+                    response.Close();
                     ftpReq = null;
                 }
                 else
@@ -201,7 +202,7 @@ namespace FTP.Logic
             return true;
         }
 
-        public string[] ReadDir()
+        public string[] ReadDir(bool retryOnWin32Error = true)
         {
             try
             {
@@ -239,6 +240,8 @@ namespace FTP.Logic
 
                 try
                 {
+                    // An empty listing leaves no entries of an earlier listing behind.
+                    this.ListFTPItems.Clear();
                     if (names != null && names != "")
                     {
                         string[] directoryList = names.Split("|".ToCharArray());
@@ -257,15 +260,16 @@ namespace FTP.Logic
             catch (Exception ex)
             {
                 Console.WriteLine("Methode ReadDir: " + ex.ToString());
-                // An AuthenticationException whose inner exception is a Win32Exception leads to a
-                // new ReadDir attempt. That attempt is recursive and has no retry limit. Any other
-                // failure is reported through NotifyErrorMessage and then rethrown.
+                // An AuthenticationException whose inner exception is a Win32Exception leads to one
+                // new ReadDir attempt, whose listing is returned. When that attempt fails as well,
+                // or on any other failure, the error is reported through NotifyErrorMessage and
+                // then rethrown.
                 if (ex is AuthenticationException)
                 {
-                    if (ex.InnerException is Win32Exception)
+                    if (retryOnWin32Error && ex.InnerException is Win32Exception)
                     {
                         Console.WriteLine("Methode ReadDir: FTP Verbindung Athentification aufgetreten");
-                        ReadDir();
+                        return ReadDir(false);
                     }
                     else
                     {
@@ -406,7 +410,8 @@ namespace FTP.Logic
                 Stream responseData = response.GetResponseStream();
 
                 // FileMode.Create truncates an existing local file. A read error partway through
-                // leaves a partial file that is still recorded as downloaded.
+                // closes the partial file and is passed on, so the file is not recorded as
+                // downloaded.
                 FileStream fileStream = new FileStream(localFile, FileMode.Create);
                 byte[] buffer = new byte[bufferSize];
                 int count = responseData.Read(buffer, 0, bufferSize);
@@ -422,6 +427,9 @@ namespace FTP.Logic
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.ToString());
+                    fileStream.Close();
+                    response.Close();
+                    throw;
                 }
                 fileStream.Close();
                 responseData.Close();
@@ -439,7 +447,7 @@ namespace FTP.Logic
             }
         }
 
-        public void uploadFile(string remoteFile, string localFile)
+        public void uploadFile(string remoteFile, string localFile, bool retryOnWin32Error = true)
         {
             try
             {
@@ -448,10 +456,14 @@ namespace FTP.Logic
 
                 ftpReq.Method = WebRequestMethods.Ftp.UploadFile;
 
+                // If another process holds the local file open, or it does not exist, the upload
+                // fails before the server is asked to store anything, so the remote file is kept.
+                if (IsFileLocked(localFile))
+                {
+                    throw new IOException(FTPResources.FTP_ErrorUploadFile);
+                }
                 Stream requestStream = ftpReq.GetRequestStream();
 
-                // If another process holds the local file open, nothing is sent. The request
-                // stream is disposed empty, yet the file is still added to ListUploadedItems.
                 if (!IsFileLocked(localFile))
                 {
                     // FileShare.None keeps other writers out while the file is uploaded, so the
@@ -491,6 +503,8 @@ namespace FTP.Logic
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex.ToString());
+                            // Aborting releases the request stream and its data connection.
+                            ftpReq.Abort();
                             throw;
                         }
                         upfileStream.Close();
@@ -506,12 +520,13 @@ namespace FTP.Logic
                 if (ex is AuthenticationException)
                 {
                     // This mirrors ReadDir: a Win32 authentication failure starts the whole upload
-                    // again recursively, while every other error is reported once and then
-                    // rethrown at 481.
-                    if (ex.InnerException is Win32Exception)
+                    // once more, and its success ends the call. When that attempt fails too, or on
+                    // every other error, the error is reported once and then rethrown.
+                    if (retryOnWin32Error && ex.InnerException is Win32Exception)
                     {
                         Console.WriteLine("Methode UploadFile: FTP Verbindung Athentification aufgetreten");
-                        uploadFile(remoteFile, localFile);
+                        uploadFile(remoteFile, localFile, false);
+                        return;
                     }
                     else
                     {
@@ -1082,7 +1097,7 @@ namespace FTP.Logic
             {
                 // Another worker may already have taken every item, so foundItem can be null here.
                 ThreadItem foundItem = this.ListDeleteThreadItems.Find((e) => e.Status == ProcessStatus.open);
-                while (foundItem != null)
+                while (foundItem != null && this.KeepThreadAliveFlag == true)
                 {
 
                     foundItem.Status = ProcessStatus.inprogress;
@@ -1193,6 +1208,13 @@ namespace FTP.Logic
                         {
                             this.KeepThreadAliveFlag = false;
                         }
+                        // A permanent refusal (a 5xx reply such as 553, no write permission) would
+                        // come again on every try, so that item is not reopened; the error was
+                        // reported by uploadFile.
+                        else if (webEx.Response is FtpWebResponse && (int)((FtpWebResponse)webEx.Response).StatusCode >= 500)
+                        {
+                            foundItem.Status = ProcessStatus.other;
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -1214,10 +1236,9 @@ namespace FTP.Logic
 
             try
             {
-                // FileMode.OpenOrCreate creates an empty file when the path does not exist, so
-                // this check never reports a missing file as locked. Only an IOException counts as
-                // locked.
-                FileStream fs = File.Open(filename, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                // Read access is enough, so a read-only file can be checked. A missing file raises
+                // FileNotFoundException, an IOException, and counts as locked; nothing is created.
+                FileStream fs = File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.None);
                 fs.Close();
 
             }
@@ -1465,14 +1486,13 @@ namespace FTP.Logic
             {
                 AuthenticationException a = (AuthenticationException)exception;
                 Console.WriteLine("Methode " + methodName + ": AuthenticationException: " + a.Message);
-                // The inner exception is dereferenced here without a check, so it must be
-                // non-null.
-                Console.WriteLine("Methode " + methodName + ": AuthenticationException: " + a.InnerException.ToString());
+                // The inner exception may be null; concatenation then adds nothing.
+                Console.WriteLine("Methode " + methodName + ": AuthenticationException: " + a.InnerException);
                 // An authentication failure stops the worker loops by clearing
                 // KeepThreadAliveFlag. It returns true so the caller treats the exception as
                 // handled and does not rethrow it.
                 this.KeepThreadAliveFlag = false;
-                DoNotifyErrorMessage(FTPResources.ErrorAuthentification + ": " + a.Message + "; InnerException: " + a.InnerException.ToString());
+                DoNotifyErrorMessage(FTPResources.ErrorAuthentification + ": " + a.Message + "; InnerException: " + a.InnerException);
                 return true;
             }
             else

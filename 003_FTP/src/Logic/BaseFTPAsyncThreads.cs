@@ -408,14 +408,13 @@ namespace FTP.Logic
         /// <returns></returns>
         protected uint AdaptNumThread(int count)
         {
-            // Returns the previous value so the caller can restore it. Caps NumThreads at the
-            // number of top-level folders: 4 threads and 2 folders give 2, and 4 is returned. With
-            // no folders the cap is 0, which the NumThreads setter rejects with
-            // ArgumentOutOfRangeException. ListFiles must have been assigned first.
+            // Returns the previous value so the caller can restore it. Caps NumThreads at count:
+            // 4 threads and a count of 2 give 2, and 4 is returned. A count of 0 leaves NumThreads
+            // as it is, since the setter accepts no fewer than 1 thread.
             uint retval = _numthreads;
-            if (NumThreads > _folderTree.Count)
+            if (count > 0 && NumThreads > count)
             {
-                NumThreads = (uint)_folderTree.Count;
+                NumThreads = (uint)count;
             }
             return retval;
         }

@@ -195,11 +195,11 @@ namespace FTP.Logic
         /// </summary>
         public static bool ChangePermission(FTPSetting ftpSet, FTPItem ftpItm)
         {
-            // This method returns true or throws; it never returns false. Errors are logged and
-            // rethrown.
+            // This method returns true or throws; it never returns false. Errors are logged, the
+            // connection is closed, and the error is rethrown.
+            FTPFactory conn = new FTPFactory();
             try
             {
-                FTPFactory conn = new FTPFactory();
                 String cmd = String.Empty;
 
                 conn.setDebug(true);
@@ -228,6 +228,7 @@ namespace FTP.Logic
             catch (Exception e)
             {
                 System.Console.WriteLine("Caught Error :" + e.Message);
+                conn.close();
                 throw;
             }
 

@@ -126,12 +126,14 @@ namespace FTP.Logic
         {
             if (File.Exists(filePath))
             {
-                FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+                byte[] bArray;
                 // Reads the whole file into memory. Files over int.MaxValue bytes make
-                // Convert.ToInt32 throw OverflowException.
-                byte[] bArray = new byte[Convert.ToInt32(fs.Length)];
-                fs.Read(bArray, 0, Convert.ToInt32(fs.Length));
-                fs.Close();
+                // Convert.ToInt32 throw OverflowException; the file is closed then as well.
+                using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
+                {
+                    bArray = new byte[Convert.ToInt32(fs.Length)];
+                    fs.Read(bArray, 0, Convert.ToInt32(fs.Length));
+                }
                 MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
                 byte[] md5Hash = md5.ComputeHash(bArray, 0, bArray.Length);
                 Console.WriteLine(ByteToString(md5Hash));

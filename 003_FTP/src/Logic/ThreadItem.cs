@@ -24,9 +24,10 @@ namespace FTP.Logic
                 string normalizedPath = _file.Replace(Path.DirectorySeparatorChar, '/');
                 string fileName = System.IO.Path.GetFileName(_file);
 
-                // Replace removes every occurrence, so a folder with the same name as the file is
-                // also cut out.
-                _dir = normalizedPath.Replace("/" + fileName, "");
+                // Only the last "/" plus the file name is cut, so a folder whose name starts with
+                // the file name stays. Without that ending the path is kept as it is.
+                int pos = normalizedPath.LastIndexOf("/" + fileName);
+                _dir = pos >= 0 ? normalizedPath.Remove(pos) : normalizedPath;
             }
         }
 

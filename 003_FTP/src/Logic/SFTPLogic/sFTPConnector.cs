@@ -83,6 +83,9 @@ namespace FTP.Logic.SFTPLogic
             {
                 Console.WriteLine("Fehler beim Test der sFTP-Verbindung: " + ex.Message);
                 errormessage = ex.Message;
+                // A session that connected but could not change to the folder is closed as well.
+                if (_client.IsConnected)
+                    Disconnect();
                 return false;
             }
             // Connects only to test, then always disconnects on success.
@@ -346,9 +349,8 @@ namespace FTP.Logic.SFTPLogic
 
                 fup.Message += remoteDirPath + "/" + sb.ToString();
 
-                // Called without a null check, so a FolderProgressChanged handler must be attached
-                // before uploading a directory.
-                FolderProgressChanged.Invoke(this, fup);
+                // Raised only when a FolderProgressChanged handler is attached.
+                FolderProgressChanged?.Invoke(this, fup);
 
                 UploadFile(remoteDirPath, file);
                 
