@@ -1,6 +1,9 @@
 using System;
+using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using FTP.Controls;
 using FTP.Logic;
@@ -147,6 +150,16 @@ namespace Tests.FTPUI
                 tree.SelectedNode = tree.Nodes[0].Nodes[0];
                 Assert.Equal("3", editor.ComboboxNumThreads.Text);
             }
+
+            // Bound to a setting, the editor shows its thread count as well.
+            using (Form host = new Form())
+            {
+                UsrCntrFTPSettings bound = new UsrCntrFTPSettings();
+                host.Controls.Add(bound);
+                bound.AddDatabindings(new FTPSetting { NumThreads = 4 });
+                host.Show();
+                Assert.Equal("4", bound.ComboboxNumThreads.Text);
+            }
         }
 
         [Fact]
@@ -155,6 +168,7 @@ namespace Tests.FTPUI
             using (RemoteFolder folder = new RemoteFolder())
             {
                 folder.Write("docs/a.txt", "a");
+                folder.Write("docs/sub/b.txt", "b");
                 using (FTPBrowser browser = new FTPBrowser(TestServers.Setting(folder.Dir)))
                 {
                     browser.Show();
@@ -163,9 +177,11 @@ namespace Tests.FTPUI
 
                     Select(list, "docs");
                     Raise(list, "OnDoubleClick", EventArgs.Empty);
-                    Assert.Equal(new[] { "[..]" }, Names(list));
+                    Assert.Equal(new[] { "[..]", "sub" }, Names(list));
                     Assert.Equal(folder.Dir + "/docs", Field<TextBox>(browser, "textFolderPath").Text);
 
+                    // Up goes above the listed folder, also when a subfolder was selected first.
+                    Select(list, "sub");
                     Select(list, "[..]");
                     Raise(list, "OnDoubleClick", EventArgs.Empty);
                     Assert.Equal(new[] { "[..]", "docs" }, Names(list));
@@ -182,8 +198,10 @@ namespace Tests.FTPUI
             string local = Path.Combine(Path.GetTempPath(), "ftpui-up-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(local);
             File.WriteAllText(Path.Combine(local, ".htaccess"), "Options -Indexes\n");
+            File.WriteAllText(Path.Combine(local, "x.txt"), "x");
             using (RemoteFolder folder = new RemoteFolder())
             {
+                folder.Write("a.txt", "a");
                 FTPSetting setting = TestServers.Setting(folder.Dir);
                 ManageProfiles profiles = new ManageProfiles();
                 profiles.FTPProfiles.Add(setting);
@@ -207,12 +225,21 @@ namespace Tests.FTPUI
                         number = Field<TextBox>(d, "textPermissions").Text;
                         Field<Button>(d, "btnOkay").PerformClick();
                     })
-                    .Answer(DialogResult.Yes))
+                    .Answer(DialogResult.Yes)
+                    .On<NewDirRename>(d => { Field<TextBox>(d, "textNewDir").Text = "renamed.txt"; Field<Button>(d, "btnCreate").PerformClick(); })
+                    .Answer(DialogResult.Yes)
+                    .Answer(DialogResult.OK)
+                    .On<frmUploadProgress>(progress => { })
+                    .Answer(DialogResult.OK)
+                    .On<frmUploadProgress>(progress => { })
+                    .Answer(DialogResult.OK))
                 {
                     dialog.Show(); // Load connects to the profile's folder
                     ListView list = Field<ListView>(Field<UsrCntrFTPBrowser>(dialog, "ftpBrowser"), "listViewFiles");
                     Button upload = Field<Button>(dialog, "buttonUpload");
-                    Assert.Equal(new[] { "[..]" }, Names(list));
+                    Directory.CreateDirectory(folder.LocalPath + "/locked"); // root's: the server may not change it
+                    File.WriteAllText(folder.LocalPath + "/locked/in.txt", "i");
+                    Assert.Equal(new[] { "[..]", "a.txt" }, Names(list));
                     Assert.True(upload.Enabled);
 
                     upload.PerformClick();
@@ -220,7 +247,7 @@ namespace Tests.FTPUI
                     dialog.txtOutputFileName.Text = ".htaccess";
                     upload.PerformClick();
                     Assert.Equal("Options -Indexes\n", File.ReadAllText(folder.LocalPath + "/.htaccess"));
-                    Assert.Equal(new[] { "[..]", ".htaccess" }, Names(list));
+                    Assert.Equal(new[] { "[..]", ".htaccess", "a.txt", "locked", "x.txt" }, Names(list));
 
                     ContextMenuStrip menu = list.ContextMenuStrip;
                     menu.Items["newDirToolStripMenuItem"].PerformClick();
@@ -236,9 +263,63 @@ namespace Tests.FTPUI
                     Select(list, "moved");
                     menu.Items["deleteToolStripMenuItem"].PerformClick();
                     Assert.False(Directory.Exists(folder.LocalPath + "/moved"));
+
+                    // A selected file is renamed in the listed folder; a refused delete is shown.
+                    Select(list, "a.txt");
+                    menu.Items["renameToolStripMenuItem"].PerformClick();
+                    Assert.True(File.Exists(folder.LocalPath + "/renamed.txt"));
+                    Select(list, "locked");
+                    menu.Items["deleteToolStripMenuItem"].PerformClick();
+                    Assert.True(File.Exists(folder.LocalPath + "/locked/in.txt"));
+
+                    // The selected folder takes the upload, also after a context menu command; a
+                    // refused upload ends with the server's error, not as exported.
+                    Select(list, "locked");
+                    upload.PerformClick();
+                    Assert.False(File.Exists(folder.LocalPath + "/locked/.htaccess"));
+
+                    // An output name that a local file already has replaces that file.
+                    Select(list, "[..]");
+                    Raise(list, "OnDoubleClick", EventArgs.Empty);
+                    dialog.txtOutputFileName.Text = "x.txt";
+                    upload.PerformClick();
+                    Assert.Equal("Options -Indexes\n", File.ReadAllText(folder.LocalPath + "/x.txt"));
                     Assert.Equal(0, modal.Pending);
-                    Assert.Equal(new[] { "Please enter a file name.", "The document was exported to the FTP server.", "Do you really want to delete the selected items?" }, modal.Messages);
+                    Assert.Equal(new[] { "Please enter a file name.", "The document was exported to the FTP server.", "Do you really want to delete the selected items?",
+                        "Do you really want to delete the selected items?" }, modal.Messages.Take(4));
+                    Assert.StartsWith("Error deleting the folder: ", modal.Messages[4]);
+                    Assert.Contains("553", modal.Messages[5]);
+                    Assert.Equal("The document was exported to the FTP server.", modal.Messages[6]);
+                    Assert.Equal(7, modal.Messages.Count);
                 }
+            }
+            Directory.Delete(local, true);
+        }
+
+        [Fact]
+        public void UploadProgress_StopDuringTheConnectionCheck_UploadsNothing()
+        {
+            string local = Path.Combine(Path.GetTempPath(), "ftpui-stop-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(local);
+            File.WriteAllText(Path.Combine(local, "s.txt"), "s");
+            using (RemoteFolder folder = new RemoteFolder())
+            using (new Modal())
+            using (frmUploadProgress progress = new frmUploadProgress(TestServers.Setting(folder.Dir), local) { ButtonStartStopVisible = true })
+            {
+                progress.Show();
+                UsrCntrUploadProgress control = Field<UsrCntrUploadProgress>(progress, "usrCntrUploadProgress1");
+                BackgroundWorker worker = Field<BackgroundWorker>(control, "worker");
+                control.StartStopUpload();
+                control.StartStopUpload();
+                Stopwatch wait = Stopwatch.StartNew();
+                while (worker.IsBusy && wait.ElapsedMilliseconds < 30000)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
+                Assert.False(worker.IsBusy);
+                Assert.False(progress.Uploaded);
+                Assert.False(File.Exists(folder.LocalPath + "/s.txt"));
             }
             Directory.Delete(local, true);
         }

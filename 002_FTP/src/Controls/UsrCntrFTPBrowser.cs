@@ -233,12 +233,13 @@ namespace FTP.Controls
                 }
                 else if (this.listViewFiles.SelectedItems[0].ImageIndex == 2)
                 {
-                    // Drops the last path segment, e.g. "/home/docs" becomes "/home". With "/home"
-                    // pos is 0, and with no slash it is -1; both give "".
-                    int pos = ftpSetting.Directories.LastIndexOf("/");
+                    // Drops the last path segment of the listed folder, e.g. "/home/docs" becomes
+                    // "/home"; a selected subfolder does not count. With "/home" pos is 0, and with
+                    // no slash it is -1; both give "".
+                    int pos = currentFolder.LastIndexOf("/");
                     if (pos > 0)
                     {
-                        ftpSetting.Directories = ftpSetting.Directories.Substring(0, pos);
+                        ftpSetting.Directories = currentFolder.Substring(0, pos);
                     }
                     else
                     {
@@ -279,12 +280,10 @@ namespace FTP.Controls
             if (this.listViewFiles.SelectedItems.Count > 0)
             {
                 FTPItem fi = (FTPItem)this.listViewFiles.SelectedItems[0].Tag;
-                // Works on a clone cut back by one segment, so ftpSetting is left unchanged.
-                // Directories needs a '/', because otherwise LastIndexOf returns -1 and Substring
-                // throws.
+                // Works on a clone set to the listed folder, where the selected item lies, so
+                // ftpSetting is left unchanged.
                 FTPSetting copyFTPSettings = ftpSetting.Clone();
-                copyFTPSettings.Directories = copyFTPSettings.Directories.Substring(
-                    0, copyFTPSettings.Directories.LastIndexOf('/'));
+                copyFTPSettings.Directories = this.currentFolder;
                 if (fi != null)
                 {
                     FrmPermissions permdialog = new FrmPermissions(fi, copyFTPSettings);
@@ -310,8 +309,7 @@ namespace FTP.Controls
             if (this.listViewFiles.SelectedItems.Count > 0)
             {
                 newName = this.listViewFiles.SelectedItems[0].Text;
-                copyFTPSettings.Directories = copyFTPSettings.Directories.Substring(
-                    0, copyFTPSettings.Directories.LastIndexOf("/"));
+                copyFTPSettings.Directories = this.currentFolder;
             }
             NewDirRename newDirDialog = new NewDirRename(new FTP.Logic.FTP(copyFTPSettings), newName);
             if (icon != null)
@@ -333,8 +331,7 @@ namespace FTP.Controls
                 FTPItem fi = (FTPItem)this.listViewFiles.SelectedItems[0].Tag;
                 if (fi != null)
                 {
-                    copyFTPSettings.Directories = copyFTPSettings.Directories.Substring(
-                        0, copyFTPSettings.Directories.LastIndexOf("/"));
+                    copyFTPSettings.Directories = this.currentFolder;
                     NewDirRename newDirDialog = new NewDirRename(
                         new FTP.Logic.FTP(copyFTPSettings),
                         fi);
@@ -356,15 +353,14 @@ namespace FTP.Controls
                 if (MessageBox.Show(FTPResources.FTPDelete, FTPResources.FTPDeleteCaption,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                 {
-                    copyFTPSettings.Directories = copyFTPSettings.Directories.Substring(
-                        0, copyFTPSettings.Directories.LastIndexOf("/"));
+                    copyFTPSettings.Directories = this.currentFolder;
                     FTP.Logic.FTP newFTP = new Logic.FTP(copyFTPSettings);
 
 
 
                     // One connection serves every selected item, and the "[..]" entry is skipped.
-                    // The list is reread once after the loop, and an exception from a delete stops
-                    // the loop before that reread.
+                    // A delete the server refuses is shown, and the loop goes on with the next
+                    // item; the list is reread once after the loop.
                     foreach (ListViewItem item in this.listViewFiles.SelectedItems)
                     {
                         FTPItem fi = (FTPItem)item.Tag;
@@ -372,13 +368,21 @@ namespace FTP.Controls
                         {
                             continue;
                         }
-                        if (fi.IsDirectory)
+                        try
                         {
-                            newFTP.deleteDirectory(fi.ItemName);
+                            if (fi.IsDirectory)
+                            {
+                                newFTP.deleteDirectory(fi.ItemName);
+                            }
+                            else
+                            {
+                                newFTP.deleteFile(fi.ItemName);
+                            }
                         }
-                        else
+                        catch (Exception ex)
                         {
-                            newFTP.deleteFile(fi.ItemName);
+                            MessageBox.Show((fi.IsDirectory ? FTPResources.FTP_ErrorDeleteFolder : FTPResources.FTP_ErrorDeleteFile) + " " + ex.Message + ": " + fi.ItemName,
+                                FTPResources.FTPUpload_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                     this.ReadFromFTPServer(copyFTPSettings);

@@ -135,6 +135,7 @@ namespace FTP.Controls {
             {
                 this.textBoxFTPDirectories.Text = ftpBrowser.FTPSetting.Directories;
             }
+            ftpBrowser.Dispose();
         }
 
         private void btnTestConnection_Click(object sender, EventArgs e)
@@ -212,9 +213,9 @@ namespace FTP.Controls {
             this.chkFTPSSLTLSEncryption.DataBindings.Add("Checked", setting, "SSLTLSEncryption", true, DataSourceUpdateMode.OnPropertyChanged);
             this.chkSFTP.DataBindings.Add("Checked", setting, "SFTP", true, DataSourceUpdateMode.OnPropertyChanged);
             this.chkHidePassword.DataBindings.Add("Checked", setting, "HidePasswort", true, DataSourceUpdateMode.OnPropertyChanged);
-            // The combo box binds SelectedItem, whose items are strings, while the bound property
+            // The combo box binds Text, because its items are strings while the bound property
             // is numeric; formatting is enabled so the binding converts between the two.
-            this.cmbNumThreads.DataBindings.Add("SelectedItem", setting, "NumThreads", true, DataSourceUpdateMode.OnPropertyChanged);
+            this.cmbNumThreads.DataBindings.Add("Text", setting, "NumThreads", true, DataSourceUpdateMode.OnPropertyChanged);
         }
 
         /// <summary>

@@ -26,6 +26,17 @@ namespace FTP.Controls {
         /// </summary>
         private bool wasSetToDefault;
 
+        /// <summary>
+        /// The last error the upload threads reported in the current run, or null; shown in a
+        /// message box when the run ends.
+        /// </summary>
+        private string uploadError;
+
+        /// <summary>
+        /// True when the last run ended with every file of its list uploaded.
+        /// </summary>
+        public bool Uploaded { get; private set; }
+
         private FTPSetting ftpSetting;
         public FTPSetting FTPSetting {
             get { return ftpSetting; }
@@ -131,6 +142,7 @@ namespace FTP.Controls {
         /// completes after the transfer is done or stopped.
         /// </summary>
         private void runUpload() {
+            Uploaded = false;
             try {
                 string error = "";
 
@@ -147,7 +159,10 @@ namespace FTP.Controls {
                         _ftpAsyncClass.FTP.NotifyUploadProgress += new FTP.Logic.FTP.delNotifyUploadProgress(progressUpload);
                         _ftpAsyncClass.FTP.NotifyErrorMessage += new FTP.Logic.FTP.delNotifyError(ErrorMessage);
 
-                        _ftpAsyncClass.uploadFiles(Path.GetDirectoryName(localFilePath) + "\\", lstFilesToUpload);
+                        // A Stop clicked during the connection check cancels the run before it starts.
+                        if (!worker.CancellationPending) {
+                            _ftpAsyncClass.uploadFiles(Path.GetDirectoryName(localFilePath) + "\\", lstFilesToUpload);
+                        }
                         // Warten, damit die Threads ihre Arbeit fertig erledigen
                         while (_ftpAsyncClass.ThreadsAreAlive) {
                             // Polls every 300 ms; the worker stays busy, and the Stop button stays
@@ -155,6 +170,7 @@ namespace FTP.Controls {
                             Thread.Sleep(300);
 
                         }
+                        Uploaded = _ftpAsyncClass.FTP.ListUploadedItems.Count == lstFilesToUpload.Count;
                     } else if (Directory.Exists(localFilePath)) {
                         // Neue FTP-Klasse erstellen. Diese wird spaeter dann nur zum Anzeigen der Komponenten verwendet. 
                         _ftpAsyncClass = new FTPAsyncClass(ftpSetting);
@@ -163,12 +179,15 @@ namespace FTP.Controls {
                         // Anstatt eine Datei fuer den Upload zu verwenden, wird der gesamte Inhalt des Ordners fuer den Upload verwendet. 
                         List<string> lstAllFilesRec = Sync.CreateFileListWithoutPath(localFilePath);
 
-                        // Upload starten
-                        _ftpAsyncClass.uploadFiles(localFilePath, lstAllFilesRec);
+                        // Upload starten, unless Stop was clicked during the check or the listing
+                        if (!worker.CancellationPending) {
+                            _ftpAsyncClass.uploadFiles(localFilePath, lstAllFilesRec);
+                        }
                         // Warten, damit die Threads ihre Arbeit fertig erledigen
                         while (_ftpAsyncClass.ThreadsAreAlive) {
                             Thread.Sleep(300);
                         }
+                        Uploaded = _ftpAsyncClass.FTP.ListUploadedItems.Count == lstAllFilesRec.Count;
                     }
                     else {
                         error = FTPResources.FileFolderDontExists;
@@ -221,9 +240,12 @@ namespace FTP.Controls {
         }
 
         private void worker_ProgressChanged(object sender, ProgressChangedEventArgs e) {
-            // Error reports also come through ReportProgress but are not UploadProgress and are
-            // ignored here.
-            if(e.UserState is UploadProgress) {
+            // Error reports also come through ReportProgress; the label shows the last one, and it
+            // is kept for the message at the end of the run.
+            if(e.UserState is ErrorProgress) {
+                uploadError = ((ErrorProgress) e.UserState).ErrorMassege;
+                lblUploadFile.Text = uploadError;
+            } else if(e.UserState is UploadProgress) {
                 if(!wasSetToDefault) {
                     setGUItoDefault();
                     wasSetToDefault = true;
@@ -255,6 +277,11 @@ namespace FTP.Controls {
             // Lets the next run reset the bars on its first report.
             wasSetToDefault = false;
 
+            if(uploadError != null) {
+                MessageBox.Show(uploadError, FTPResources.FTPUpload_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                uploadError = null;
+            }
+
             if(closeAfterUpload) {
                 // The close is delayed by the timer interval so the finished state stays visible
                 // briefly.
@@ -262,10 +289,10 @@ namespace FTP.Controls {
             }
         }
         private void timer_Tick(object sender, EventArgs e) {
-            // closeAfterUpload is checked again because it may have been cleared while the timer
-            // was running.
+            // The timer fires once per run; closeAfterUpload is checked again because it may have
+            // been cleared while the timer was running.
+            aTimer.Stop();
             if(closeAfterUpload) {
-                aTimer.Stop();
                 if(ButtonCloseClicked != null) {
                     ButtonCloseClicked(this, e);
                 }

@@ -164,9 +164,12 @@ namespace FTP.UI
 
 		/// <summary>
 		/// Only file selections fill the name box, so a folder click keeps the name already typed.
+		/// The browser's setting is taken again, because a context menu command gives the browser
+		/// a setting of its own, which a folder click then points at the upload folder.
 		/// </summary>
 		private void ftpBrowser_SelectionChanged(object sender, System.EventArgs e)
 		{
+			_ftpSetting = ftpBrowser.FTPSetting;
 			if (e is ListViewItemSelectionChangedEventArgs)
 			{
 				ListViewItemSelectionChangedEventArgs e2 = (ListViewItemSelectionChangedEventArgs)e;
@@ -374,10 +377,10 @@ namespace FTP.UI
 			{
 				string newpath = System.IO.Path.Combine(path, txtOutputFileName.Text);
 
-				// Rename if necessary
+				// Rename if necessary; a file of that name in the folder is replaced.
 				if (newpath != _localFile)
 				{
-					File.Copy(_localFile, newpath);
+					File.Copy(_localFile, newpath, true);
 					File.Delete(_localFile);
 					_localFile = newpath;
 				}
@@ -389,6 +392,11 @@ namespace FTP.UI
 				bool ok = ftpBrowser.ReadFromFTPServer(_ftpSetting);
 				buttonUpload.Enabled = ok;
 
+				// A failed or stopped upload was already shown by the progress window.
+				if (!frm.Uploaded)
+				{
+					return;
+				}
 				MessageBox.Show(FTPResources.Document_exported_to_FTP_server,
 					FTPResources.Information,
 					MessageBoxButtons.OK,

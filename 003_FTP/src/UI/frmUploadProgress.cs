@@ -47,6 +47,10 @@ namespace FTP.UI
             get { return usrCntrUploadProgress1.ShowTotalProgress; }
             set { usrCntrUploadProgress1.ShowTotalProgress = value; }
         }
+        public bool Uploaded
+        {
+            get { return usrCntrUploadProgress1.Uploaded; }
+        }
 
         /// <summary>
         /// The profile and local file path are handed to the progress control before the form is
