@@ -274,17 +274,26 @@ namespace FTP.ControlsWPF
                     FTPSetting temp = ftpSetting.Clone();
                     temp.Directories = currentFolder;
                     Logic.FTP logic = new Logic.FTP(temp);
+                    // A delete the server refuses is shown, and the loop goes on with the next item.
                     foreach (FTPItem item in this.gridViewFTPBrowser.SelectedItems)
                     {
-                        if (item.IsDirectory)
+                        try
                         {
-                            Console.WriteLine("lösche Verzeichnis(se): " + item.ItemName);
-                            logic.deleteDirectory(item.ItemName);
+                            if (item.IsDirectory)
+                            {
+                                Console.WriteLine("lösche Verzeichnis(se): " + item.ItemName);
+                                logic.deleteDirectory(item.ItemName);
+                            }
+                            else
+                            {
+                                logic.deleteFile(item.ItemName);
+                                Console.WriteLine("lösche File: " + item.ItemName);
+                            }
                         }
-                        else
+                        catch (Exception ex)
                         {
-                            logic.deleteFile(item.ItemName);
-                            Console.WriteLine("lösche File: " + item.ItemName);
+                            MessageBox.Show((item.IsDirectory ? FTPResources.FTP_ErrorDeleteFolder : FTPResources.FTP_ErrorDeleteFile) + " " + ex.Message + ": " + item.ItemName,
+                                FTPResources.FTPUpload_Error, MessageBoxButton.OK, MessageBoxImage.Error);
                         }
                     }
                     FTPSetting = temp;

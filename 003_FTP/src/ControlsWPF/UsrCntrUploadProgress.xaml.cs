@@ -21,6 +21,11 @@ namespace FTP.ControlsWPF
         private System.Windows.Forms.Timer aTimer;
 
         private bool wasSetToDefault;
+        /// <summary>
+        /// The last error the upload threads reported in the current run, or null; shown in a
+        /// message box when the run ends.
+        /// </summary>
+        private string uploadError;
         private FTPSetting ftpSetting;
         private string localFilePath;
 
@@ -152,7 +157,11 @@ namespace FTP.ControlsWPF
                         _ftpAsyncClass.FTP.NotifyUploadProgress += new FTP.Logic.FTP.delNotifyUploadProgress(progressUpload);
                         _ftpAsyncClass.FTP.NotifyErrorMessage += new FTP.Logic.FTP.delNotifyError(ErrorMessage);
 
-                        _ftpAsyncClass.uploadFiles(Path.GetDirectoryName(localFilePath) + @"\", fileList);
+                        // A Stop clicked during the connection check cancels the run before it starts.
+                        if (!worker.CancellationPending)
+                        {
+                            _ftpAsyncClass.uploadFiles(Path.GetDirectoryName(localFilePath) + @"\", fileList);
+                        }
 
                         // uploadFiles leaves the work to threads of FTPAsyncClass, so this poll
                         // keeps DoWork alive until they end; only then does RunWorkerCompleted
@@ -171,7 +180,10 @@ namespace FTP.ControlsWPF
                         // Entries carry no folder part; uploadFiles joins them with localFilePath.
                         List<string> fileList = Sync.CreateFileListWithoutPath(localFilePath);
 
-                        _ftpAsyncClass.uploadFiles(localFilePath, fileList);
+                        if (!worker.CancellationPending)
+                        {
+                            _ftpAsyncClass.uploadFiles(localFilePath, fileList);
+                        }
 
                         while (_ftpAsyncClass.ThreadsAreAlive)
                         {
@@ -226,7 +238,14 @@ namespace FTP.ControlsWPF
         private void worker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             //ui_thread
-            if (e.UserState is UploadProgress)
+            // Error reports also come through ReportProgress; the label shows the last one, and it
+            // is kept for the message at the end of the run.
+            if (e.UserState is ErrorProgress)
+            {
+                uploadError = ((ErrorProgress)e.UserState).ErrorMassege;
+                lblUploadFile.Content = uploadError;
+            }
+            else if (e.UserState is UploadProgress)
             {
                 // The first report of a run switches the bars from marquee back to determinate
                 // values; RunWorkerCompleted clears the flag so the next run does this again.
@@ -262,6 +281,11 @@ namespace FTP.ControlsWPF
 
             wasSetToDefault = false;
 
+            if (uploadError != null)
+            {
+                System.Windows.MessageBox.Show(uploadError, FTPResources.FTPUpload_Error, MessageBoxButton.OK, MessageBoxImage.Error);
+                uploadError = null;
+            }
 
             if (closeAfterUpload)
             {
@@ -272,10 +296,10 @@ namespace FTP.ControlsWPF
         private void timer_Tick(object sender, EventArgs e)
         {
             // Checked again on tick, so clearing CloseAfterUpload during the delay stops the
-            // close; stopping the timer makes it fire only once per run.
+            // close; stopping the timer first makes it fire only once per run either way.
+            aTimer.Stop();
             if (closeAfterUpload)
             {
-                aTimer.Stop();
                 if (ButtonCloseClicked != null)
                     ButtonCloseClicked(this, e);
             }
@@ -290,8 +314,9 @@ namespace FTP.ControlsWPF
 
         public void StartStopUpload()
         {
-            // A running upload is stopped through StopThreads; DoWork never reads
-            // CancellationPending, so the run ends when the threads stop and the poll loop exits.
+            // A running upload is stopped through StopThreads, so the run ends when the threads
+            // stop and the poll loop exits; before the upload starts, DoWork reads
+            // CancellationPending instead.
             if (worker.IsBusy)
             {
                 if (_ftpAsyncClass != null)

@@ -169,7 +169,9 @@ namespace FTP.ViewModel
             {
                 if (SelectedFTPSettingItem != null)
                 {
-                    SelectItem(SelectedFTPSettingItem);
+                    // The reloaded profile with the same UniqueID replaces the old instance; a
+                    // deleted profile clears the selection.
+                    SelectItem(SelectedFTPSettingItem.UniqueID);
                 }
                 else
                 {
@@ -196,8 +198,8 @@ namespace FTP.ViewModel
 
         /// <summary>
         /// Renames by copying and then deleting, so the original is kept if the copy throws.
-        /// File.Copy throws when the target already exists. Example: C:\t\a.txt with FileName
-        /// "b.txt" becomes C:\t\b.txt.
+        /// An existing target is replaced. Example: C:\t\a.txt with FileName "b.txt" becomes
+        /// C:\t\b.txt.
         /// </summary>
         private void DoUpload()
         {
@@ -211,7 +213,7 @@ namespace FTP.ViewModel
                 // copied.
                 if (newFileName != FTPFileUploadService.LocalFile)
                 {
-                    File.Copy(FTPFileUploadService.LocalFile, newFileName);
+                    File.Copy(FTPFileUploadService.LocalFile, newFileName, true);
                     File.Delete(FTPFileUploadService.LocalFile);
                     FTPFileUploadService.LocalFile = newFileName;
                 }
