@@ -464,51 +464,48 @@ namespace FTP.Logic
                 }
                 Stream requestStream = ftpReq.GetRequestStream();
 
-                if (!IsFileLocked(localFile))
+                // FileShare.None keeps other writers out while the file is uploaded, so the
+                // bytes sent come from one consistent state of the file.
+                using (FileStream upfileStream = new FileStream(localFile, FileMode.Open, FileAccess.Read, FileShare.None))
                 {
-                    // FileShare.None keeps other writers out while the file is uploaded, so the
-                    // bytes sent come from one consistent state of the file.
-                    using (FileStream upfileStream = new FileStream(localFile, FileMode.Open, FileAccess.Read, FileShare.None))
+                    long fileLength = upfileStream.Length;
+                    byte[] buffer = new byte[bufferSize];
+                    int count = upfileStream.Read(buffer, 0, bufferSize);
+                    try
                     {
-                        long fileLength = upfileStream.Length;
-                        byte[] buffer = new byte[bufferSize];
-                        int count = upfileStream.Read(buffer, 0, bufferSize);
-                        try
+                        long readCountTmp = 0;
+                        FTPGlobalVar.FileUploadProgress = 0.0;
+                        while (count != 0)
                         {
-                            long readCountTmp = 0;
-                            FTPGlobalVar.FileUploadProgress = 0.0;
-                            while (count != 0)
+
+                            readCountTmp += count;
+                            // FTPGlobalVar values are static and shared by every FTP instance
+                            // and thread. UploadDone accumulates bytes across all uploads.
+                            FTPGlobalVar.UploadDone += count;
+                            requestStream.Write(buffer, 0, count);
+                            count = upfileStream.Read(buffer, 0, bufferSize);
+                            // The division is integral, so it truncates before rounding. For
+                            // example, 1,500 of 2,048 bytes gives 1,500*100/2,048 = 73. An
+                            // empty file leaves the progress at 0 and avoids dividing by zero.
+                            if (fileLength != 0)
                             {
-
-                                readCountTmp += count;
-                                // FTPGlobalVar values are static and shared by every FTP instance
-                                // and thread. UploadDone accumulates bytes across all uploads.
-                                FTPGlobalVar.UploadDone += count;
-                                requestStream.Write(buffer, 0, count);
-                                count = upfileStream.Read(buffer, 0, bufferSize);
-                                // The division is integral, so it truncates before rounding. For
-                                // example, 1,500 of 2,048 bytes gives 1,500*100/2,048 = 73. An
-                                // empty file leaves the progress at 0 and avoids dividing by zero.
-                                if (fileLength != 0)
-                                {
-                                    FTPGlobalVar.FileUploadProgress = Math.Round((double)(readCountTmp * 100 / fileLength), 2);
-                                }
-
-                                int threadid = Thread.CurrentThread.ManagedThreadId;
-                                DoNotifyUploadProgress((int)FTPGlobalVar.FileUploadProgress, (int)FTPGlobalVar.FilesTotalProgress, this.Dir + "/" + remoteFile, "Upload: ", threadid);
-
+                                FTPGlobalVar.FileUploadProgress = Math.Round((double)(readCountTmp * 100 / fileLength), 2);
                             }
-                            Thread.Sleep(20);
+
+                            int threadid = Thread.CurrentThread.ManagedThreadId;
+                            DoNotifyUploadProgress((int)FTPGlobalVar.FileUploadProgress, (int)FTPGlobalVar.FilesTotalProgress, this.Dir + "/" + remoteFile, "Upload: ", threadid);
+
                         }
-                        catch (Exception ex)
-                        {
-                            Console.WriteLine(ex.ToString());
-                            // Aborting releases the request stream and its data connection.
-                            ftpReq.Abort();
-                            throw;
-                        }
-                        upfileStream.Close();
+                        Thread.Sleep(20);
                     }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine(ex.ToString());
+                        // Aborting releases the request stream and its data connection.
+                        ftpReq.Abort();
+                        throw;
+                    }
+                    upfileStream.Close();
                 }
                 requestStream.Dispose();
                 // record uploaded file to global list
