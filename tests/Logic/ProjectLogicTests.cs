@@ -59,8 +59,8 @@ namespace Tests.Logic
             redirect.HttpToHttps = true;
             var rewrite = F<RewriteData>(RewriteData.REWRITE);
             rewrite.RewriteActiv = true;
-            rewrite.Condis.Add(new RewriteCond { Condit = "%{HTTP_HOST}", Rule = "^a\\.test$", Option = "NC" });
-            rewrite.Rules.Add(new RewriteRule { Cond = "^(.*)$", Rule = "http://b.test/$1", Option = "R=301,L" });
+            rewrite.Conditions.Add(new RewriteCond { TestString = "%{HTTP_HOST}", CondPattern = "^a\\.test$", Option = "NC" });
+            rewrite.Rules.Add(new RewriteRule { Pattern = "^(.*)$", Substitution = "http://b.test/$1", Option = "R=301,L" });
             F<CustomData>(CustomData.CUSTOMDATA).CustomCode = "Header set X-Test 1";
             F<CompressData>(CompressData.COMPRESS).ModuleDeflate = true;
             var cache = F<CacheData>(CacheData.CACHE);

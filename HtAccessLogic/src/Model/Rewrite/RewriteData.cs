@@ -12,16 +12,16 @@ namespace HtAccessLogic.Model.Rewrite
         private List<RewriteRule> _rules = new List<RewriteRule>();
         private List<RewriteCond> _conds = new List<RewriteCond>();
 
-        public bool RDomainWoww { get; set; }
+        public bool RedirectToWww { get; set; }
         public bool RewriteActiv { get; set; }
 
         public IList<RewriteRule> Rules { get => _rules; }
-        public IList<RewriteCond> Condis { get => _conds; }
+        public IList<RewriteCond> Conditions { get => _conds; }
 
         public RewriteData()
         {
             _dataType = REWRITE;
-            RDomainWoww = false;
+            RedirectToWww = false;
         }
 
         public override string Generate()
@@ -33,7 +33,7 @@ namespace HtAccessLogic.Model.Rewrite
 
                 result += "\r\n";
 
-                if (RDomainWoww)
+                if (RedirectToWww)
                 {
                     result += "#non www to www\r\n";
                     result += "RewriteCond %{HTTP_HOST} !www\\.(.*)\r\nRewriteRule (.*) https://www.%{HTTP_HOST}%{REQUEST_URI} [R=301,L]\r\n";
@@ -43,12 +43,12 @@ namespace HtAccessLogic.Model.Rewrite
                 if (_conds.Count > 0) result += "\r\n";
                 foreach (var cond in _conds)
                 {
-                    result += "RewriteCond " + cond.Condit + " " + cond.Rule + " [" + cond.Option + "]\r\n";
+                    result += "RewriteCond " + cond.TestString + " " + cond.CondPattern + " [" + cond.Option + "]\r\n";
                 }
                 if (_rules.Count > 0) result += "\r\n";
                 foreach (var rule in _rules)
                 {
-                    result += "RewriteRule " + rule.Cond + " " + rule.Rule + " [" + rule.Option + "]\r\n";
+                    result += "RewriteRule " + rule.Pattern + " " + rule.Substitution + " [" + rule.Option + "]\r\n";
                 }
             }
 
@@ -60,27 +60,27 @@ namespace HtAccessLogic.Model.Rewrite
         public override void Load(XmlDocument doc, XmlNode n)
         {
             base.Load(doc, n);
-            this.RDomainWoww = LoadSaveLogic.GetNode(n, "RDomainWoww", false);
+            this.RedirectToWww = LoadSaveLogic.GetNode(n, "RDomainWoww", false);
             this.RewriteActiv = LoadSaveLogic.GetNode(n, "RewriteActiv", false);
             _rules.Clear();
             XmlNodeList ruleNodes = n.SelectNodes("rewriterules/rewriterule");
             foreach (XmlNode item in ruleNodes)
             {
-                var rd = new RewriteRule();
-                rd.Cond = LoadSaveLogic.GetNode(item, "Cond", "");
-                rd.Rule = LoadSaveLogic.GetNode(item, "Rule", "");
-                rd.Option = LoadSaveLogic.GetNode(item, "Option", "");
-                _rules.Add(rd);
+                var rule = new RewriteRule();
+                rule.Pattern = LoadSaveLogic.GetNode(item, "Cond", "");
+                rule.Substitution = LoadSaveLogic.GetNode(item, "Rule", "");
+                rule.Option = LoadSaveLogic.GetNode(item, "Option", "");
+                _rules.Add(rule);
             }
             _conds.Clear();
             XmlNodeList condNodes = n.SelectNodes("rewriteconds/rewritecond");
             foreach (XmlNode item in condNodes)
             {
-                var rd = new RewriteCond();
-                rd.Condit = LoadSaveLogic.GetNode(item, "Condit", "");
-                rd.Rule = LoadSaveLogic.GetNode(item, "Rule", "");
-                rd.Option = LoadSaveLogic.GetNode(item, "Option", "");
-                _conds.Add(rd);
+                var cond = new RewriteCond();
+                cond.TestString = LoadSaveLogic.GetNode(item, "Condit", "");
+                cond.CondPattern = LoadSaveLogic.GetNode(item, "Rule", "");
+                cond.Option = LoadSaveLogic.GetNode(item, "Option", "");
+                _conds.Add(cond);
             }
             LoadItems(doc, n);
         }
@@ -88,7 +88,7 @@ namespace HtAccessLogic.Model.Rewrite
         public override void Save(XmlDocument doc, XmlElement n)
         {
             base.Save(doc, n);
-            LoadSaveLogic.AddElement(doc, n, "RDomainWoww", this.RDomainWoww);
+            LoadSaveLogic.AddElement(doc, n, "RDomainWoww", this.RedirectToWww);
             LoadSaveLogic.AddElement(doc, n, "RewriteActiv", this.RewriteActiv);
             XmlElement rn = doc.CreateElement("rewriterules");
             n.AppendChild(rn);
@@ -96,8 +96,8 @@ namespace HtAccessLogic.Model.Rewrite
             {
                 XmlElement el = doc.CreateElement("rewriterule");
                 rn.AppendChild(el);
-                LoadSaveLogic.AddElement(doc, el, "Cond", item.Cond);
-                LoadSaveLogic.AddElement(doc, el, "Rule", item.Rule);
+                LoadSaveLogic.AddElement(doc, el, "Cond", item.Pattern);
+                LoadSaveLogic.AddElement(doc, el, "Rule", item.Substitution);
                 LoadSaveLogic.AddElement(doc, el, "Option", item.Option);
 
             }
@@ -107,8 +107,8 @@ namespace HtAccessLogic.Model.Rewrite
             {
                 XmlElement el = doc.CreateElement("rewritecond");
                 cn.AppendChild(el);
-                LoadSaveLogic.AddElement(doc, el, "Condit", item.Condit);
-                LoadSaveLogic.AddElement(doc, el, "Rule", item.Rule);
+                LoadSaveLogic.AddElement(doc, el, "Condit", item.TestString);
+                LoadSaveLogic.AddElement(doc, el, "Rule", item.CondPattern);
                 LoadSaveLogic.AddElement(doc, el, "Option", item.Option);
 
             }

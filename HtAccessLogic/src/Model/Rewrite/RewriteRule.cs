@@ -1,13 +1,13 @@
 namespace HtAccessLogic.Model.Rewrite
 {
     /// <summary>
-    /// One RewriteRule line: the pattern (Cond), the substitution (Rule) and the flags (Option)
+    /// One RewriteRule line: the pattern, the substitution and the flags (Option)
     /// written in square brackets by RewriteData.
     /// </summary>
     public class RewriteRule
     {
-        public string Cond { get; set; } = "";
-        public string Rule { get; set; } = "";
+        public string Pattern { get; set; } = "";
+        public string Substitution { get; set; } = "";
         public string Option { get; set; } = "";
     }
 }
