@@ -35,10 +35,10 @@ namespace HtAccessLogic.Model
                     AddError(Error500, "500");
         }
 
-        private string AddError(string errorString, string error) {
+        private string AddError(string document, string statusCode) {
             string result = "";
-            if (errorString != "") 
-                result = result + "ErrorDocument " + error +" " +errorString+ "\r\n";
+            if (document != "") 
+                result = result + "ErrorDocument " + statusCode +" " +document+ "\r\n";
             return result;
         }
 

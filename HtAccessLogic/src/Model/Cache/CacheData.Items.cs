@@ -52,14 +52,14 @@ namespace HtAccessLogic.Model.Cache
                     // The singular unit is chosen only when Time is exactly 1, so 1 month gives
                     // "plus 1 month" and 0 seconds gives "plus 0 seconds".
                     string itemTimeIntervall = CacheItem.GetStringOfTimeIntervall(it.TimeIntervall, it.Time).ToLower();
-                    string itemMody = CacheItem.GetStringOfMody(it.Mody).ToLower();
+                    string itemMode = CacheItem.GetStringOfMode(it.Mode).ToLower();
                     // An item named "default" in any letter case becomes ExpiresDefault and its
                     // FileText is ignored; every other item becomes an ExpiresByType line for its
                     // FileText.
                     if (String.Equals(it.Name, "default", StringComparison.OrdinalIgnoreCase))
-                        cacheString = cacheString + "ExpiresDefault  \"" + itemMody + " plus " + it.Time + " " + itemTimeIntervall + "\"\r\n";
+                        cacheString = cacheString + "ExpiresDefault  \"" + itemMode + " plus " + it.Time + " " + itemTimeIntervall + "\"\r\n";
                     else
-                        cacheString = cacheString + "ExpiresByType " + it.FileText + " \"" + itemMody + " plus " + it.Time + " " + itemTimeIntervall + "\"\r\n";
+                        cacheString = cacheString + "ExpiresByType " + it.FileText + " \"" + itemMode + " plus " + it.Time + " " + itemTimeIntervall + "\"\r\n";
                 }
             }
             return cacheString + "\r\n";

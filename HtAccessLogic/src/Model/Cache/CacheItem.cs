@@ -87,16 +87,16 @@ namespace HtAccessLogic.Model.Cache
             }
         }
 
-        private Modus mody;
-        public Modus Mody
+        private Modus mode;
+        public Modus Mode
         {
             get
             {
-                return mody;
+                return mode;
             }
             set
             {
-                mody = value;
+                mode = value;
             }
         }
 
@@ -127,12 +127,12 @@ namespace HtAccessLogic.Model.Cache
         }
 
 
-        public CacheItem(string name, int time, Intervall timeIntervall, Modus mody, string fileText, Groups group)
+        public CacheItem(string name, int time, Intervall timeIntervall, Modus mode, string fileText, Groups group)
         {
             this.name = name;
             this.time = time;
             this.timeIntervall = timeIntervall;
-            this.mody = mody;
+            this.mode = mode;
             this.filetext = fileText;
             this.group = group;
         }
@@ -145,7 +145,7 @@ namespace HtAccessLogic.Model.Cache
             name = "Default";
             time = 0;
             timeIntervall = Intervall.seconds;
-            mody = Modus.access;
+            mode = Modus.access;
             filetext = "";
         }
 
@@ -291,7 +291,7 @@ namespace HtAccessLogic.Model.Cache
             }
         }
 
-        public static string GetStringOfMody(Modus mod)
+        public static string GetStringOfMode(Modus mod)
         {
             string ret = "";
             switch (mod)
@@ -355,7 +355,7 @@ namespace HtAccessLogic.Model.Cache
             LoadSaveLogic.AddElement(doc, n, "CacheName", this.name);
             LoadSaveLogic.AddElement(doc, n, "Time", this.time);
             LoadSaveLogic.AddElement(doc, n, "TimeIntervall", Convert.ToInt32(this.timeIntervall));
-            LoadSaveLogic.AddElement(doc, n, "Mody", Convert.ToInt32(this.mody));
+            LoadSaveLogic.AddElement(doc, n, "Mody", Convert.ToInt32(this.mode));
             LoadSaveLogic.AddElement(doc, n, "FileText", this.filetext);
             LoadSaveLogic.AddElement(doc, n, "Group", Convert.ToInt32(this.group));
         }
@@ -370,7 +370,7 @@ namespace HtAccessLogic.Model.Cache
             this.name = LoadSaveLogic.GetNode(n, "CacheName", "error");
             this.time = LoadSaveLogic.GetNode(n, "Time", 0);
             this.timeIntervall = (Intervall)LoadSaveLogic.GetNode(n, "TimeIntervall", 0);
-            this.mody = (Modus)LoadSaveLogic.GetNode(n, "Mody", 0);
+            this.mode = (Modus)LoadSaveLogic.GetNode(n, "Mody", 0);
             this.filetext = LoadSaveLogic.GetNode(n, "FileText", "error");
             this.group = (Groups)LoadSaveLogic.GetNode(n, "Group", 0);
         }
