@@ -29,7 +29,7 @@ namespace HtAccess
             Application.SetCompatibleTextRenderingDefault(false);
 
             // Let the user choose the language at the first run
-            if (HtAccessLogic.AppSettings.Lang == "undef")
+            if (HtAccessLogic.AppSettings.Lang == HtAccessLogic.Consts.LANG_UNDEF)
             {
                 var frm = new LanguageSelectionDlg();
                 frm.ShowDialog();

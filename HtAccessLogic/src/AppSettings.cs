@@ -53,12 +53,12 @@ namespace HtAccessLogic
             }
             var doc = new XmlDocument();
             doc.Load(fileName);
-            Lang = GetSetting(doc, "Lang", "undef");
+            Lang = GetSetting(doc, "Lang", Consts.LANG_UNDEF);
             AutoUpdate = Convert.ToBoolean(GetSetting(doc, "AutoUpdate", "true"));
         }
 
         public static void Init() {
-            Lang = "undef";
+            Lang = Consts.LANG_UNDEF;
             Save();
         }
 
@@ -79,8 +79,7 @@ namespace HtAccessLogic
             string folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);            
             folder = Path.Combine(folder, APP_NAME);
             if (!Directory.Exists(folder)) Directory.CreateDirectory(folder);
-            folder = Path.Combine(folder, SETTINGS_FILENAME);
-            return folder;
+            return Path.Combine(folder, SETTINGS_FILENAME);
         }
 
         private static string GetSetting(XmlDocument doc, string settingName, string defaultValue)

@@ -212,7 +212,7 @@ namespace HtAccessLogic
 
         public string GenerateHtpasswd()
         {
-            HtAccessLogic.Model.UserManagement.UserManagementData data = GetFunction("PASSWORD") as HtAccessLogic.Model.UserManagement.UserManagementData;            
+            HtAccessLogic.Model.UserManagement.UserManagementData data = GetFunction(HtAccessLogic.Model.UserManagement.UserManagementData.PASSWORD) as HtAccessLogic.Model.UserManagement.UserManagementData;            
             return data.GenerateHtPasswd();
         }
 

@@ -39,8 +39,7 @@ namespace HtAccessLogic.Redirect
         {
             foreach (var item in Redirects)
             {
-                var target = this.TargetUrl + item.SourceUrl;
-                item.TargetUrl = target;
+                item.TargetUrl = this.TargetUrl + item.SourceUrl;
             }
         }
 
