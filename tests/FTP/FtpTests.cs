@@ -178,7 +178,7 @@ namespace Tests.FtpJobs
                 Directory.CreateDirectory(folder.LocalPath + "/ro"); // owned by root: no writing
                 FTPAsyncClass upload = new FTPAsyncClass(TestServers.Setting(folder.Dir + "/ro"));
                 List<string> errors = new List<string>();
-                upload.FTP.NotifyErrorMessage += e => errors.Add(e.ErrorMassege);
+                upload.FTP.NotifyErrorMessage += e => errors.Add(e.ErrorMessage);
                 Task run = Task.Run(() => upload.uploadFiles(local, new List<string> { "/a.txt" }));
                 Assert.True(run.Wait(30000));
                 Assert.Contains("553", errors[0]);

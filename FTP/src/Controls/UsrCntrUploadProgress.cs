@@ -243,7 +243,7 @@ namespace FTP.Controls {
             // Error reports also come through ReportProgress; the label shows the last one, and it
             // is kept for the message at the end of the run.
             if(e.UserState is ErrorProgress) {
-                uploadError = ((ErrorProgress) e.UserState).ErrorMassege;
+                uploadError = ((ErrorProgress) e.UserState).ErrorMessage;
                 lblUploadFile.Text = uploadError;
             } else if(e.UserState is UploadProgress) {
                 if(!wasSetToDefault) {

@@ -242,7 +242,7 @@ namespace FTP.ControlsWPF
             // is kept for the message at the end of the run.
             if (e.UserState is ErrorProgress)
             {
-                uploadError = ((ErrorProgress)e.UserState).ErrorMassege;
+                uploadError = ((ErrorProgress)e.UserState).ErrorMessage;
                 lblUploadFile.Content = uploadError;
             }
             else if (e.UserState is UploadProgress)

@@ -2,14 +2,14 @@ namespace FTP.Logic
 {
     public class ErrorProgress
     {
-        public string ErrorMassege { get; set; }
+        public string ErrorMessage { get; set; }
 
         /// <summary>
         /// Stores the given message unchanged; null is accepted as well.
         /// </summary>
         public ErrorProgress(string errorMessage)
         {
-            ErrorMassege = errorMessage;
+            ErrorMessage = errorMessage;
         }
     }
 }

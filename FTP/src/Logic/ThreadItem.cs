@@ -7,7 +7,7 @@ namespace FTP.Logic
     {
         private string _file;
         private string _dir;
-        private string _anything;
+        private string _folderPath;
         /// <summary>
         /// Volatile so a status set on one thread is seen by another without locking.
         /// </summary>
@@ -43,15 +43,15 @@ namespace FTP.Logic
             }
         }
 
-        public string Anything
+        public string FolderPath
         {
             get
             {
-                return _anything;
+                return _folderPath;
             }
             set
             {
-                _anything = value;
+                _folderPath = value;
             }
         }
 
