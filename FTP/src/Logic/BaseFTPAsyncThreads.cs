@@ -248,14 +248,14 @@ namespace FTP.Logic
         {
             if (listOfStrings != null)
             {
-                List<ThreadItem> psiList = new List<ThreadItem>(listOfStrings.Count);
+                List<ThreadItem> threadItems = new List<ThreadItem>(listOfStrings.Count);
 
                 foreach (string fullname in listOfStrings)
                 {
-                    ThreadItem psi = new ThreadItem(fullname);
-                    psiList.Add(psi);
+                    ThreadItem threadItem = new ThreadItem(fullname);
+                    threadItems.Add(threadItem);
                 }
-                return psiList;
+                return threadItems;
             }
             return null;
         }
@@ -275,7 +275,7 @@ namespace FTP.Logic
             {
                 ThreadItem ti = new ThreadItem();
                 ti.Dir = x.Dir;
-                ti.Anything = x.Dir; // = Pfad / also "\Vater\Sohn"
+                ti.FolderPath = x.Dir; // = Pfad / also "\Vater\Sohn"
                 mylist.Add(ti);
             }
             // Keeps one item per distinct Dir, so each folder path is processed once.
@@ -327,7 +327,7 @@ namespace FTP.Logic
             OwnTree<ThreadItem> ownTreeThreadItem = new OwnTree<ThreadItem>(new ThreadItem { Dir = "root" }, ownTree.Count);
             OwnTree<ThreadItem> ownTreeReadyForUpload = ConvertToThreadItemTree(ownTree, ownTreeThreadItem);
 
-            // Fills Anything of each node below the root with its full path. The root's Anything
+            // Fills FolderPath of each node below the root with its full path. The root's FolderPath
             // stays unset.
             BackwardsFolderPath(ownTreeReadyForUpload);
 
@@ -339,7 +339,7 @@ namespace FTP.Logic
         /// that only contains the folder name of its parent-node. The OwnTree is used to determine
         /// if there are folders missing that need to be created seperately to avoid UPLOAD exceptions.
         /// In the tree, the Dir-Fields are checked backwards, starting at the very parent node, the root.
-        /// During this search the entire Dir-Path is again created and stored in the Anything-Field.
+        /// During this search the entire Dir-Path is again created and stored in the FolderPath-Field.
         /// Starting at the root, the parent-nodes are always traversed, beginning from parents with index = 0.
         /// </summary>
         /// <param name="ot"></param>
@@ -349,8 +349,7 @@ namespace FTP.Logic
             for (int i = 0; i < ot.Count; i++)
             {
                 OwnTree<ThreadItem> otChild = ot.GetChild(i);
-                string temp = BuildFolderPath(otChild);
-                otChild.Value.Anything = temp;
+                otChild.Value.FolderPath = BuildFolderPath(otChild);
                 if (otChild.Count > 0)
                 {
                     BackwardsFolderPath(otChild);

@@ -168,7 +168,7 @@ namespace FTP.Logic
         {
             // Turning KeepAlive off first means the request built next does not ask for its
             // connection to be kept open. Closing the group then drops the pooled connections.
-            this.KeepAlive = false; ;
+            this.KeepAlive = false;
             FtpWebRequest ftpReq = CreateFTPRequest(@"ftp://" + Server + "/" + Dir + "/");
             ftpReq.ServicePoint.CloseConnectionGroup(ftpgroupname[0]);
         }
@@ -301,24 +301,18 @@ namespace FTP.Logic
                     Match match = regexFile.Match(str);
 
                     // Return file groups
-                    System.Text.RegularExpressions.Group group0 = match.Groups["DIR"];
-                    System.Text.RegularExpressions.Group group1 = match.Groups["ATTRIBS"];
-                    System.Text.RegularExpressions.Group group2 = match.Groups["SIZE"];
-                    System.Text.RegularExpressions.Group group3 = match.Groups["DATE"];
-                    System.Text.RegularExpressions.Group group4 = match.Groups["MONTHDAY"];
-                    System.Text.RegularExpressions.Group group5 = match.Groups["MONTH"];
-                    System.Text.RegularExpressions.Group group6 = match.Groups["DAY"];
-                    System.Text.RegularExpressions.Group group7 = match.Groups["YEAR"];
-                    System.Text.RegularExpressions.Group group8 = match.Groups["TIME"];
-                    System.Text.RegularExpressions.Group group9 = match.Groups["NAME"];
+                    System.Text.RegularExpressions.Group dirGroup = match.Groups["DIR"];
+                    System.Text.RegularExpressions.Group attribsGroup = match.Groups["ATTRIBS"];
+                    System.Text.RegularExpressions.Group sizeGroup = match.Groups["SIZE"];
+                    System.Text.RegularExpressions.Group nameGroup = match.Groups["NAME"];
                     // Only a lowercase "d" marks a directory here. The "." and ".." entries are
                     // dropped so that a recursive walk never re-enters the current or parent
                     // folder.
-                    if (group0.ToString() == "d")
+                    if (dirGroup.ToString() == "d")
                     {
-                        FTPItem item = new FTPItem(group9.ToString(), true, ulong.Parse(group2.ToString()));
+                        FTPItem item = new FTPItem(nameGroup.ToString(), true, ulong.Parse(sizeGroup.ToString()));
                         item.Permission = new PermissionsHandler(); //Berechtigung.. Test
-                        item.Permission.SetPermissionsFromAttributes(group1.Value);
+                        item.Permission.SetPermissionsFromAttributes(attribsGroup.Value);
                         if (item.ItemName != "." && item.ItemName != "..")
                             this.ListFTPItems.Add(item);
                     }
@@ -329,12 +323,12 @@ namespace FTP.Logic
                         // "total N" never become items.
                         try
                         {
-                            FTPItem item2 = new FTPItem(group9.ToString(), false, ulong.Parse(group2.ToString()));
+                            FTPItem item2 = new FTPItem(nameGroup.ToString(), false, ulong.Parse(sizeGroup.ToString()));
                             item2.Permission = new PermissionsHandler(); //Berechtigung.. Test
                             // For files, the leading type character of the attribute text is
                             // stripped before the permissions are read. Directory attributes are
                             // passed on unchanged.
-                            item2.Permission.SetPermissionsFromAttributes(group1.Value.Substring(1));
+                            item2.Permission.SetPermissionsFromAttributes(attribsGroup.Value.Substring(1));
                             this.ListFTPItems.Add(item2);
                         }
                         catch { }
@@ -993,9 +987,9 @@ namespace FTP.Logic
                     foundItem.Value.Status = ProcessStatus.inprogress;
                     try
                     {
-                        // Anything holds a path that starts with one separator character. That
+                        // FolderPath holds a path that starts with one separator character. That
                         // character is dropped so the path becomes relative to Dir.
-                        string folder = foundItem.Value.Anything.Substring(1);
+                        string folder = foundItem.Value.FolderPath.Substring(1);
                         if (!this.directoryExists(folder))
                         {
                             this.createDirectory(folder);
@@ -1042,7 +1036,7 @@ namespace FTP.Logic
                         foundItem.Value.Status = ProcessStatus.inprogress;
                         try
                         {
-                            string folder = foundItem.Value.Anything.Substring(1);
+                            string folder = foundItem.Value.FolderPath.Substring(1);
                             // Only an existing and empty remote folder is removed. If either check
                             // fails, the node stays in progress, and the search moves on to
                             // another open node.
@@ -1098,8 +1092,6 @@ namespace FTP.Logic
                 {
 
                     foundItem.Status = ProcessStatus.inprogress;
-                    string localSourceFile = this.localDirPath + foundItem.File;
-                    string toFile = foundItem.File.Replace(Path.DirectorySeparatorChar, '/');
                     string filename = Path.GetFileName(foundItem.File);
                     string directory = this.Dir + foundItem.Dir;
                     try
@@ -1164,7 +1156,6 @@ namespace FTP.Logic
                 {
                     foundItem.Status = ProcessStatus.inprogress;
                     string localSourceFile = this.localDirPath + foundItem.File;
-                    string toFile = foundItem.File.Replace(Path.DirectorySeparatorChar, '/');
                     string filename = Path.GetFileName(foundItem.File);
                     string directory = this.Dir + foundItem.Dir;
                     try
