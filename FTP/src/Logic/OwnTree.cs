@@ -32,8 +32,7 @@ namespace FTP.Logic
         {
             get
             {
-                int count = 0;
-                count = this.Count;
+                int count = this.Count;
 
                 foreach (var child in children)
                 {

@@ -103,9 +103,9 @@ namespace FTP.Logic
         public Permissions CalculatePermission(bool isRead, bool isWrite, bool isExecute)
         {
             int perm = 0;
-            if (isRead) perm += 4;
-            if (isWrite) perm += 2;
-            if (isExecute) perm += 1;
+            if (isRead) perm += (int)Permissions.Read;
+            if (isWrite) perm += (int)Permissions.Write;
+            if (isExecute) perm += (int)Permissions.Execute;
 
             return (Permissions)perm;
         }
@@ -120,15 +120,15 @@ namespace FTP.Logic
             int perm = 0;
             if (attributes[0] == 'r')
             {
-                perm += 4;
+                perm += (int)Permissions.Read;
             }
             if (attributes[1] == 'w')
             {
-                perm += 2;
+                perm += (int)Permissions.Write;
             }
             if (attributes[2] == 'x')
             {
-                perm += 1;
+                perm += (int)Permissions.Execute;
             }
 
             return (Permissions)perm;

@@ -101,8 +101,7 @@ namespace FTP.Logic
                 xmlDoc.AppendChild(root);
 
                 // Write the XML document out to a file.
-                string fileName = _rootPath + hashFileName;
-                xmlDoc.Save(fileName);
+                xmlDoc.Save(_rootPath + hashFileName);
 
             }
             catch (Exception ex)
@@ -274,9 +273,7 @@ namespace FTP.Logic
                     FTP ftp = new FTP(_ftpSettings);
 
                     // Drops the leading backslash so the server-side name is plain ".sync".
-                    string f = hashFileName.Substring(1);
-
-                    ftp.downloadFile(f, _remotefilepath);
+                    ftp.downloadFile(hashFileName.Substring(1), _remotefilepath);
                 }
 
 

@@ -211,8 +211,7 @@ namespace FTP.Logic.SFTPLogic
         private string getFolderNameFromRelativPath(string relativPath)
         {
             string ret = relativPath;
-            int pos = 0;
-            pos = ret.LastIndexOf("/");
+            int pos = ret.LastIndexOf("/");
             // A trailing slash is removed first, so "/a/b/" and "/a/b" both yield "b".
             if (pos == ret.Length - 1)
             {

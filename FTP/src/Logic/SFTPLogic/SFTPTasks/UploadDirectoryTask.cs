@@ -42,11 +42,9 @@ namespace FTP.Logic.SFTPLogic.SFTPTasks
         }
         private int GetFileCount()
         {
-            int ret = 0;
             // Counts files in all subfolders, matching the recursive upload so the folder progress
             // can reach the total.
-            ret = Directory.GetFiles(LocalDir, "*", System.IO.SearchOption.AllDirectories).Length;
-            return ret;
+            return Directory.GetFiles(LocalDir, "*", System.IO.SearchOption.AllDirectories).Length;
         }
 
         protected override void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
