@@ -150,11 +150,11 @@ namespace FTP.Controls
         {
             this.listViewFiles.Items.Clear();
             // here we have the file structure for out page.
-            ListViewItem rootItem = new ListViewItem("[..]", 2);
+            ListViewItem upItem = new ListViewItem("[..]", 2);
             // A null Tag marks the "[..]" entry, and the handlers skip it or treat it as "go up"
             // on that basis. It is added even at the top folder.
-            rootItem.Tag = null;
-            this.listViewFiles.Items.Add(rootItem);
+            upItem.Tag = null;
+            this.listViewFiles.Items.Add(upItem);
 
             try
             {

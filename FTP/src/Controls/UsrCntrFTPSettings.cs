@@ -221,17 +221,17 @@ namespace FTP.Controls {
         /// <summary>
         /// updates the Control Values with the Setting-Values
         /// </summary>
-        public void updateControl(String profilename, String servername, String username, String password, String Directory, Boolean hidePassword, Boolean ssltlsEncrpytion, Boolean sftp, String numThreads)
+        public void updateControl(String profilename, String servername, String username, String password, String directories, Boolean hidePassword, Boolean ssltlsEncryption, Boolean sftp, String numThreads)
         {
             this.textBoxProfilName.Text = profilename;
             this.textBoxFTPServername.Text = servername;
             this.textBoxFTPUsername.Text = username;
             this.textBoxFTPPassword.Text = password;
-            this.textBoxFTPDirectories.Text = Directory;
+            this.textBoxFTPDirectories.Text = directories;
             // Setting hidePassword raises CheckedChanged only when the value differs, and that
             // handler updates the mask.
             this.chkHidePassword.Checked = hidePassword;
-            this.chkFTPSSLTLSEncryption.Checked = ssltlsEncrpytion;
+            this.chkFTPSSLTLSEncryption.Checked = ssltlsEncryption;
             this.chkSFTP.Checked = sftp;
             // FindStringExact returns -1 when the text matches no item, and SelectedIndex = -1
             // clears the selection, so a thread count outside the list leaves the combo box empty

@@ -18,7 +18,7 @@ namespace FTP.Controls {
 
         FTPAsyncClass _ftpAsyncClass;
 
-        private System.Windows.Forms.Timer aTimer;
+        private System.Windows.Forms.Timer closeTimer;
 
         /// <summary>
         /// True once the first progress report has reset the bars from marquee to continuous;
@@ -109,11 +109,11 @@ namespace FTP.Controls {
             worker.ProgressChanged += new ProgressChangedEventHandler(worker_ProgressChanged);
             worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(worker_RunWorkerCompleted);
 
-            aTimer = new System.Windows.Forms.Timer();
+            closeTimer = new System.Windows.Forms.Timer();
             // The parameterless constructor waits 2000 ms before closing itself, the other one
             // 1500 ms.
-            aTimer.Interval = 2000;
-            aTimer.Tick += new System.EventHandler(timer_Tick);
+            closeTimer.Interval = 2000;
+            closeTimer.Tick += new System.EventHandler(timer_Tick);
         }
 
         public UsrCntrUploadProgress(FTPSetting ftpset, string filePath) {
@@ -133,9 +133,9 @@ namespace FTP.Controls {
             worker.ProgressChanged += new ProgressChangedEventHandler(worker_ProgressChanged);
             worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(worker_RunWorkerCompleted);
 
-            aTimer = new System.Windows.Forms.Timer();
-            aTimer.Interval = 1500;
-            aTimer.Tick += new System.EventHandler(timer_Tick);
+            closeTimer = new System.Windows.Forms.Timer();
+            closeTimer.Interval = 1500;
+            closeTimer.Tick += new System.EventHandler(timer_Tick);
         }
         /// <summary>
         /// Runs on the worker thread and blocks until the upload threads end, so the worker only
@@ -285,13 +285,13 @@ namespace FTP.Controls {
             if(closeAfterUpload) {
                 // The close is delayed by the timer interval so the finished state stays visible
                 // briefly.
-                aTimer.Start();
+                closeTimer.Start();
             }
         }
         private void timer_Tick(object sender, EventArgs e) {
             // The timer fires once per run; closeAfterUpload is checked again because it may have
             // been cleared while the timer was running.
-            aTimer.Stop();
+            closeTimer.Stop();
             if(closeAfterUpload) {
                 if(ButtonCloseClicked != null) {
                     ButtonCloseClicked(this, e);
@@ -338,8 +338,7 @@ namespace FTP.Controls {
         public void UploadAndTriggerClose() {
             StartStopUpload();
             if(ButtonCloseClicked != null) {
-                EventArgs e = new EventArgs();
-                ButtonCloseClicked(this, e);
+                ButtonCloseClicked(this, new EventArgs());
             }
         }
 

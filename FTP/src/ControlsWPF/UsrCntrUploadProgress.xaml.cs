@@ -18,7 +18,7 @@ namespace FTP.ControlsWPF
     {
         private BackgroundWorker worker;
         private FTPAsyncClass _ftpAsyncClass;
-        private System.Windows.Forms.Timer aTimer;
+        private System.Windows.Forms.Timer closeTimer;
 
         private bool wasSetToDefault;
         /// <summary>
@@ -98,11 +98,11 @@ namespace FTP.ControlsWPF
             worker.ProgressChanged += worker_ProgressChanged;
             worker.RunWorkerCompleted += worker_RunWorkerCompleted;
 
-            aTimer = new System.Windows.Forms.Timer();
+            closeTimer = new System.Windows.Forms.Timer();
             // Delay in ms between the end of an upload and the automatic close when
             // CloseAfterUpload is set; the other constructor uses 1500.
-            aTimer.Interval = 2000;
-            aTimer.Tick += timer_Tick;
+            closeTimer.Interval = 2000;
+            closeTimer.Tick += timer_Tick;
 
         }
 
@@ -127,9 +127,9 @@ namespace FTP.ControlsWPF
             worker.ProgressChanged += worker_ProgressChanged;
             worker.RunWorkerCompleted += worker_RunWorkerCompleted;
 
-            aTimer = new System.Windows.Forms.Timer();
-            aTimer.Interval = 1500;
-            aTimer.Tick += timer_Tick;
+            closeTimer = new System.Windows.Forms.Timer();
+            closeTimer.Interval = 1500;
+            closeTimer.Tick += timer_Tick;
 
         }
 
@@ -289,7 +289,7 @@ namespace FTP.ControlsWPF
 
             if (closeAfterUpload)
             {
-              aTimer.Start();
+              closeTimer.Start();
             }
         }
 
@@ -297,7 +297,7 @@ namespace FTP.ControlsWPF
         {
             // Checked again on tick, so clearing CloseAfterUpload during the delay stops the
             // close; stopping the timer first makes it fire only once per run either way.
-            aTimer.Stop();
+            closeTimer.Stop();
             if (closeAfterUpload)
             {
                 if (ButtonCloseClicked != null)
@@ -345,8 +345,7 @@ namespace FTP.ControlsWPF
 
             if (ButtonCloseClicked != null)
             {
-                EventArgs e = new EventArgs();
-                ButtonCloseClicked(this, e);
+                ButtonCloseClicked(this, new EventArgs());
             }
         }
 

@@ -10,7 +10,7 @@ using FTP.Resources;
 namespace FTP.UI
 {
 	/// <summary>
-	/// Summary description for FTPUploadDialog.
+	/// Summary description for FTPFileUploadDialog.
 	/// </summary>
 	public class FTPFileUploadDialog : System.Windows.Forms.Form
 	{
@@ -64,7 +64,7 @@ namespace FTP.UI
 		/// The saved file name goes into the text box before the profile is selected. The server is
 		/// contacted automatically only when both a profile and a starting folder are known.
 		/// </summary>
-		private void FTPUploadDialog_Load(object sender, System.EventArgs e)
+		private void FTPFileUploadDialog_Load(object sender, System.EventArgs e)
 		{
 			this.UpdateFTPProfiles();
 
@@ -111,7 +111,7 @@ namespace FTP.UI
 			{
 				for (int i = 0; i < _profileManager.FTPProfiles.Count; i++)
 				{
-					FTPSetting setting = (FTPSetting)_profileManager.FTPProfiles[i];
+					FTPSetting setting = _profileManager.FTPProfiles[i];
 					if (_ftpProfileID == setting.UniqueID)
 						cboFTPProfiles.SelectedIndex = i;
 				}
@@ -133,8 +133,7 @@ namespace FTP.UI
 		{
 			if (cboFTPProfiles.SelectedIndex != -1 && cboFTPProfiles.Text != "")
 			{
-				int selectedIndex = cboFTPProfiles.SelectedIndex;
-				FTPSetting setting = _profileManager.FTPProfiles[selectedIndex];
+				FTPSetting setting = _profileManager.FTPProfiles[cboFTPProfiles.SelectedIndex];
 				_ftpSetting = setting;
 				ftpBrowser.FTPSetting = setting;
 
@@ -339,7 +338,7 @@ namespace FTP.UI
 			this.Controls.Add(buttonAccounts);
 			this.Name = "FTPFileUploadDialog";
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FTPFileUploadDialog_FormClosing);
-			this.Load += new System.EventHandler(this.FTPUploadDialog_Load);
+			this.Load += new System.EventHandler(this.FTPFileUploadDialog_Load);
 			statusStrip1.ResumeLayout(false);
 			statusStrip1.PerformLayout();
 			this.ResumeLayout(false);
@@ -389,8 +388,7 @@ namespace FTP.UI
 				var frm = new frmUploadProgress(_ftpSetting, path) { ButtonStartStopVisible = false, ButtonCloseVisible = true, CloseAfterUpload = true, AutoStart = true, ShowTotalProgress = true };
 				frm.ShowDialog();
 
-				bool ok = ftpBrowser.ReadFromFTPServer(_ftpSetting);
-				buttonUpload.Enabled = ok;
+				buttonUpload.Enabled = ftpBrowser.ReadFromFTPServer(_ftpSetting);
 
 				// A failed or stopped upload was already shown by the progress window.
 				if (!frm.Uploaded)

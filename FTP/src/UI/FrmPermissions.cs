@@ -6,7 +6,7 @@ using FTP.Resources;
 namespace FTP.UI
 {
 	/// <summary>
-	/// Summary description for PermissionsDialog.
+	/// Summary description for FrmPermissions.
 	/// </summary>
 	public class FrmPermissions : System.Windows.Forms.Form
 	{

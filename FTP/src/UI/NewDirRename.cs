@@ -6,7 +6,7 @@ using FTP.Resources;
 namespace FTP.UI
 {
 	/// <summary>
-	/// Summary description for FTPNewDirDialog.
+	/// Summary description for NewDirRename.
 	/// </summary>
 	public class NewDirRename : System.Windows.Forms.Form
 	{
