@@ -47,9 +47,6 @@ namespace HtAccess
             Thread.CurrentThread.CurrentCulture = culture;
             Thread.CurrentThread.CurrentUICulture = culture;
 
-            // Set the name used in the load/save dialogs
-            RecentlyUsedFiles.AppName = "ZENBERA-HtAccess";
-
             Application.Run(new MainForm());
         }
     }

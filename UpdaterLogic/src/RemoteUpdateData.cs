@@ -60,9 +60,7 @@ namespace UpdaterLogic
 
             try
             {
-                string d = doc.SelectSingleNode("/xml/releaseDate")?.InnerText;
-
-                this.ReleaseDate = Convert.ToDateTime(d);
+                this.ReleaseDate = Convert.ToDateTime(doc.SelectSingleNode("/xml/releaseDate")?.InnerText);
             }
             catch
             {

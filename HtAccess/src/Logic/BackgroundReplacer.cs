@@ -18,13 +18,13 @@ namespace HtAccess.Logic
         /// boxes; input controls keep their own colours.
         /// </summary>
         /// <param name="control">The panel.</param>
-        public static void load_resources(Control control)
+        public static void ApplyPanelBackground(Control control)
         {
             control.BackColor = PanelBackground;
             foreach (Control child in control.Controls)
             {
                 if (child is GroupBox || child is Panel || child is Label || child is CheckBox || child is PictureBox)
-                    load_resources(child);
+                    ApplyPanelBackground(child);
             }
         }
     }

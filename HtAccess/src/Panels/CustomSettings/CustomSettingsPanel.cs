@@ -119,7 +119,7 @@ namespace HtAccess.Panels.CustomSettings
             this.groupBoxContent.ResumeLayout(false);
             this.ResumeLayout(false);
 
-            Logic.BackgroundReplacer.load_resources(this);
+            Logic.BackgroundReplacer.ApplyPanelBackground(this);
         }
 
         #endregion Designer

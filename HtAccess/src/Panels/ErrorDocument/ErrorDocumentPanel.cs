@@ -251,7 +251,7 @@ namespace HtAccess.Panels.ErrorDocument
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             this.ResumeLayout(false);
 
-            Logic.BackgroundReplacer.load_resources(this);
+            Logic.BackgroundReplacer.ApplyPanelBackground(this);
         }
 
         #endregion Designer

@@ -44,7 +44,7 @@ namespace HtAccess.Panels.Redirect
         /// <summary>
         /// Gets the redirect as entered in the dialog.
         /// </summary>
-        public RedirectItem RedirectData
+        public RedirectItem RedirectItem
         {
             get
             {
@@ -64,7 +64,7 @@ namespace HtAccess.Panels.Redirect
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            RedirectItem item = this.RedirectData;
+            RedirectItem item = this.RedirectItem;
             if (item.SourceUrl.Length == 0 || item.TargetUrl.Length == 0)
             {
                 MessageBox.Show(Properties.Resources.Error_PleaseEnterAnUrl, CommonRes.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -139,7 +139,7 @@ namespace HtAccess.Panels.Redirect
             EditRedirectDlg dlg = new EditRedirectDlg();
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                this._redirectData.Items.Add(dlg.RedirectData);
+                this._redirectData.Items.Add(dlg.RedirectItem);
                 this.UpdateTable();
                 // New items are appended at the end, so the last row is scrolled into view.
                 // _selectedIndex is not set, so the new row is not selected.
@@ -225,7 +225,7 @@ namespace HtAccess.Panels.Redirect
                 this._selectedIndex = index;
                 // On OK the dialog's values are written into the existing item with SetData rather
                 // than replacing the list entry.
-                this._redirectData.Items[index].SetData(dlg.RedirectData);
+                this._redirectData.Items[index].SetData(dlg.RedirectItem);
                 this.UpdateTable();
             }
             dlg.Dispose();
@@ -295,7 +295,7 @@ namespace HtAccess.Panels.Redirect
             int index1 = this.listViewItems.SelectedIndices[0];
             int index2 = index1 + 1;
             // Moving down from the last row does nothing.
-            if ((index1 == this.listViewItems.Items.Count - 1))
+            if (index1 == this.listViewItems.Items.Count - 1)
                 return;
 
             this._selectedIndex = index2;
@@ -715,7 +715,7 @@ namespace HtAccess.Panels.Redirect
             this.toolStrip1.PerformLayout();
             this.ResumeLayout(false);
 
-            Logic.BackgroundReplacer.load_resources(this);
+            Logic.BackgroundReplacer.ApplyPanelBackground(this);
         }
 
         #endregion Designer
