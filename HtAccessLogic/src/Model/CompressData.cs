@@ -26,7 +26,7 @@ namespace HtAccessLogic.Model
         "AddOutputFilterByType DEFLATE application/xml\n" +
         "AddOutputFilterByType DEFLATE application/xhtml+xml\n" +
         "AddOutputFilterByType DEFLATE application/rss+xml\n" +
-        "AddOutputFilterByType DEFLATE application/atom_xml\n" +
+        "AddOutputFilterByType DEFLATE application/atom+xml\n" +
         "AddOutputFilterByType DEFLATE application/javascript\n" +
         "AddOutputFilterByType DEFLATE application/x-javascript\n" +
         "AddOutputFilterByType DEFLATE application/x-shockwave-flash\n" +
