@@ -1,8 +1,8 @@
 namespace HtAccessLogic.Model.Rewrite
 {
     /// <summary>
-    /// One RewriteCond line: the tested string, the condition pattern and the
-    /// flags (Option) written in square brackets by RewriteData.
+    /// One RewriteCond line: the tested string, the condition pattern and the flags (Option)
+    /// written in square brackets by RewriteData.
     /// </summary>
     public class RewriteCond
     {
