@@ -226,6 +226,8 @@ namespace Tests.FTPUI
                         Field<Button>(d, "btnOkay").PerformClick();
                     })
                     .Answer(DialogResult.Yes)
+                    .On<frmUploadProgress>(progress => { })
+                    .Answer(DialogResult.OK)
                     .On<NewDirRename>(d => { Field<TextBox>(d, "textNewDir").Text = "renamed.txt"; Field<Button>(d, "btnCreate").PerformClick(); })
                     .Answer(DialogResult.Yes)
                     .Answer(DialogResult.OK)
@@ -264,6 +266,11 @@ namespace Tests.FTPUI
                     menu.Items["deleteToolStripMenuItem"].PerformClick();
                     Assert.False(Directory.Exists(folder.LocalPath + "/moved"));
 
+                    // With the selected folder deleted, Upload goes to the listed folder.
+                    File.Delete(folder.LocalPath + "/.htaccess");
+                    upload.PerformClick();
+                    Assert.True(File.Exists(folder.LocalPath + "/.htaccess"));
+
                     // A selected file is renamed in the listed folder; a refused delete is shown.
                     Select(list, "a.txt");
                     menu.Items["renameToolStripMenuItem"].PerformClick();
@@ -286,11 +293,11 @@ namespace Tests.FTPUI
                     Assert.Equal("Options -Indexes\n", File.ReadAllText(folder.LocalPath + "/x.txt"));
                     Assert.Equal(0, modal.Pending);
                     Assert.Equal(new[] { "Please enter a file name.", "The document was exported to the FTP server.", "Do you really want to delete the selected items?",
-                        "Do you really want to delete the selected items?" }, modal.Messages.Take(4));
-                    Assert.StartsWith("Error deleting the folder: ", modal.Messages[4]);
-                    Assert.Contains("553", modal.Messages[5]);
-                    Assert.Equal("The document was exported to the FTP server.", modal.Messages[6]);
-                    Assert.Equal(7, modal.Messages.Count);
+                        "The document was exported to the FTP server.", "Do you really want to delete the selected items?" }, modal.Messages.Take(5));
+                    Assert.StartsWith("Error deleting the folder: ", modal.Messages[5]);
+                    Assert.Contains("553", modal.Messages[6]);
+                    Assert.Equal("The document was exported to the FTP server.", modal.Messages[7]);
+                    Assert.Equal(8, modal.Messages.Count);
                 }
             }
             Directory.Delete(local, true);

@@ -384,6 +384,10 @@ namespace FTP.UI
 					_localFile = newpath;
 				}
 
+				// The browser's setting is taken again: after a context menu command it names the
+				// listed folder, and a folder selected since then still takes the upload.
+				_ftpSetting = ftpBrowser.FTPSetting;
+
 				// The progress window is given the local folder, not the single file.
 				var frm = new frmUploadProgress(_ftpSetting, path) { ButtonStartStopVisible = false, ButtonCloseVisible = true, CloseAfterUpload = true, AutoStart = true, ShowTotalProgress = true };
 				frm.ShowDialog();
